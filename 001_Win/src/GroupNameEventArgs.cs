@@ -1,0 +1,22 @@
+using System;
+
+/// <summary>
+/// Carries the name of the group under the pointer for the GroupPointer events.
+/// </summary>
+internal class GroupNameEventArgs : EventArgs
+{
+    private string _text;
+
+    public GroupNameEventArgs(string text)
+    {
+        _text = text;
+    }
+
+    public string GroupName
+    {
+        get
+        {
+            return _text;
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using C1.Framework;
+using System.Drawing;
+using C1.Win.C1FlexGrid;
+
+internal class GroupPanelClearButton : ButtonElement
+{
+    TintedImageCache _resUtil;
+    DefaultGridTheme _theme;
+
+    public GroupPanelClearButton(DefaultGridTheme theme)
+    {
+        _resUtil = new TintedImageCache();
+        this._theme = theme;
+        UpdateStyle();
+    }
+
+    public override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
+    {
+        base.OnMouseDown(e);
+        GroupPanelItem item;
+        item = this.Item;
+        if (item != null)
+        {
+            item.RequestRemove();
+        }
+    }
+
+    public void UpdateStyle()
+    {
+        // The style is rebuilt from the theme on every call, and the button is then sized to its
+        // image plus margins and padding.
+        Style = _St.GetRenderStyle(_St.ClearButton._style);
+        if (Style.BackImage == null)
+        {
+            // Without a custom image, the built-in icon for the item's IconsStyle is used, or Flat
+            // when there is no parent item. It is tinted with the foreground colour of each state.
+            string imageName = string.Format("{0}.ClearButton", Enum.GetName(typeof(IconsStyle), (Item != null ? Item.Icons : IconsStyle.Flat)));
+            Style.BackImage = _resUtil.GetTintedImage(imageName, Style.ForeColor);
+            Style.Hot.BackImage = _resUtil.GetTintedImage(imageName, Style.Hot.ForeColor);
+            Style.Disabled.BackImage = _resUtil.GetTintedImage(imageName, Style.Disabled.ForeColor);
+        }
+        else
+        {
+            Style.BackImage = _resUtil.GetTintedImageFromImage(_St.ClearButton.Image, Style.ForeColor);
+            Style.Hot.BackImage = _resUtil.GetTintedImageFromImage(_St.ClearButton.Image, Style.Hot.ForeColor);
+            Style.Disabled.BackImage = _resUtil.GetTintedImageFromImage(_St.ClearButton.Image, Style.Disabled.ForeColor);
+        }
+        Width = Style.BackImage.Width + Style.Margins.Width + Style.Padding.Width;
+        Height = Style.BackImage.Height + Style.Margins.Height + Style.Padding.Height;
+    }
+
+    GroupPanelItem Item
+    {
+        get
+        {
+            return Parent as GroupPanelItem;
+        }
+    }
+
+    GroupPanelStyles _St
+    {
+        get { return _theme.ActiveTheme as GroupPanelStyles; }
+    }
+}
