@@ -76,7 +76,7 @@ namespace WelviVan
                     }
                     // Raises the System.ComponentModel.BackgroundWorker.
                     // ProgressChanged event.
-                    bgw.ReportProgress(cnt++);
+                    bgw.ReportProgress(cnt++, Path.GetFileName(d.PATH));
                     
                     if (Flag[0])
                     {
