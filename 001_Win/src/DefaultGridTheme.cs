@@ -10,7 +10,7 @@ internal class DefaultGridTheme : GridThemeBase
     /// A new default theme is built on each read, so callers never share or change one stored
     /// instance.
     /// </summary>
-    public override BaseTheme DefaultTheme
+    public override BaseTheme CreateTheme
     {
         get
         {
@@ -106,9 +106,9 @@ internal class DefaultGridTheme : GridThemeBase
         }
     }
 
-    public override BaseTheme ActiveTheme 
+    public override BaseTheme CurrentTheme 
     { 
-        get { return base.ActiveTheme; } 
+        get { return base.CurrentTheme; } 
         set
         {
 			// A value that is not a GroupPanelStyles (null included) resets the theme to the
@@ -117,28 +117,28 @@ internal class DefaultGridTheme : GridThemeBase
             
 			if (tmpTheme != null)
 			{
-				if (ActiveTheme != tmpTheme)
+				if (CurrentTheme != tmpTheme)
 				{
-					if (this.ActiveTheme != null)
+					if (this.CurrentTheme != null)
 					{
 						// The handler is removed from the old theme so it stops raising redraws
 						// once it is replaced.
-						this.ActiveTheme.PropertyChanged -= new PropertyChangedEventHandler(OnStyleChangedHandler);
+						this.CurrentTheme.PropertyChanged -= new PropertyChangedEventHandler(OnThemePropertyChanged);
 					}
 					// A copy is stored, so later changes to the theme passed in do not reach the
 					// grid.
-					base.ActiveTheme = new GroupPanelStyles(tmpTheme, this);
-					this.ActiveTheme.PropertyChanged += new PropertyChangedEventHandler(this.OnStyleChangedHandler);
-					Invalidate("GroupPanelStyles");
+					base.CurrentTheme = new GroupPanelStyles(tmpTheme, this);
+					this.CurrentTheme.PropertyChanged += new PropertyChangedEventHandler(this.OnThemePropertyChanged);
+					RaisePropertyChanged("GroupPanelStyles");
 				}
 				return;
 			}
 			 
-			_defTheme = DefaultTheme;
+			DefaultTheme = CreateTheme;
 			// Assigning the default re-enters this setter with a GroupPanelStyles, which stores a
 			// copy. This runs only when the current theme has changed values.
-			if (!ActiveTheme.IsDefault)
-				ActiveTheme = _defTheme;
+			if (!CurrentTheme.IsDefault)
+				CurrentTheme = DefaultTheme;
   
         }
     }

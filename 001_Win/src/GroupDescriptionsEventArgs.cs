@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using C1.Win.C1FlexGrid;
 
+internal delegate void GroupsChangedEventHandler(object sender, GroupDescriptionsEventArgs e);
+
 internal class GroupDescriptionsEventArgs : EventArgs
 {
     private GroupDescription[] _items;

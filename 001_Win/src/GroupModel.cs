@@ -86,7 +86,7 @@ internal class GroupModel : INotifyPropertyChanged, IDisposable
             if (_visible != value)
             {
                 _visible = value;
-                OnPropertyChanged("m");
+                OnPropertyChanged("ShowClearButton");
             }
         }
     }
@@ -408,10 +408,10 @@ internal class GroupModel : INotifyPropertyChanged, IDisposable
 
     private void OnGridPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-        // Forwards only "n" changes, and only from the grid currently attached.
-        if (sender as C1FlexGrid == Grid && e.PropertyName == "n")
+        // Forwards only "IconsStyle" changes, and only from the grid currently attached.
+        if (sender as C1FlexGrid == Grid && e.PropertyName == "IconsStyle")
         {
-            OnPropertyChanged("n");
+            OnPropertyChanged("IconsStyle");
         }
     }
 
@@ -440,7 +440,7 @@ internal class GroupModel : INotifyPropertyChanged, IDisposable
     }
 
     /// <summary>
-    /// Moves the handlers from the old grid to the new one. Raises "n" when IconsStyle differs,
+    /// Moves the handlers from the old grid to the new one. Raises "IconsStyle" when IconsStyle differs,
     /// with no grid counting as default(IconsStyle).
     /// </summary>
     private void SetGrid(C1FlexGrid grid)
@@ -453,7 +453,7 @@ internal class GroupModel : INotifyPropertyChanged, IDisposable
             Subscribe(_grid);
             if (GridIconsStyle != oldIconsStyle)
             {
-                OnPropertyChanged("n");
+                OnPropertyChanged("IconsStyle");
             }
         }
     }

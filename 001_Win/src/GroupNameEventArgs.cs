@@ -1,5 +1,7 @@
 using System;
 
+internal delegate void GroupMouseEventHandler(object sender, GroupNameEventArgs e);
+
 /// <summary>
 /// Carries the name of the group under the pointer for the GroupPointer events.
 /// </summary>

@@ -132,7 +132,7 @@ internal class GroupPanelItem : RowPanel
 	/// </summary>
 	internal void ApplyStyle()
 	{
-		Style = Styles.GetStyle(Styles.Group.Key);
+		Style = Styles.CloneStyle(Styles.Group.FrameworkStyle);
 		_icon.UpdateStyle();
 	}
 
@@ -146,7 +146,7 @@ internal class GroupPanelItem : RowPanel
 
 	private GroupPanelStyles Styles
 	{
-		get { return _ownerGrid.ActiveTheme as GroupPanelStyles; }
+		get { return _ownerGrid.CurrentTheme as GroupPanelStyles; }
 	}
 	#endregion Private members
 }
@@ -173,7 +173,7 @@ internal class GroupPanel : RowPanel, IDisposable
 		_ownerGrid = c1FlexGridGroupPanel;
 
 		// These handlers are detached again in Dispose.
-		_groupBinding.GroupingChanged += new GroupsChangedEventHandler(OnGroupingChanged);
+		_groupBinding.GroupChanged += new GroupsChangedEventHandler(OnGroupingChanged);
 		_groupBinding.PropertyChanged += new PropertyChangedEventHandler(OnPropertyChanged);
 
 		HitTestable = true;
@@ -198,10 +198,10 @@ internal class GroupPanel : RowPanel, IDisposable
 	{
 		if (Children != null)
 		{
-			int index = _groupBinding.IndexOf(item.PropertyName);
+			int index = _groupBinding.IndexOfGroup(item.PropertyName);
 			if (index > -1)
 			{
-				_groupBinding.RemoveAt(index);
+				_groupBinding.RemoveGroupAt(index);
 			}
 		}
 	}
@@ -264,7 +264,7 @@ internal class GroupPanel : RowPanel, IDisposable
 	{
 		if (_groupBinding != null)
 		{
-			_groupBinding.GroupingChanged -= new GroupsChangedEventHandler(OnGroupingChanged);
+			_groupBinding.GroupChanged -= new GroupsChangedEventHandler(OnGroupingChanged);
 			_groupBinding.PropertyChanged -= new PropertyChangedEventHandler(OnPropertyChanged);
 		}
 	}
@@ -570,7 +570,7 @@ internal class GroupPanel : RowPanel, IDisposable
 	/// </summary>
 	internal void RefreshItems()
 	{
-		Style = Styles.GetStyle(Styles.Common.Key);
+		Style = Styles.CloneStyle(Styles.Common.FrameworkStyle);
 		if (_setFalseBorders)
 			RemoveBorders();
 
@@ -615,7 +615,7 @@ internal class GroupPanel : RowPanel, IDisposable
 
 	private GroupPanelStyles Styles
 	{
-		get { return _ownerGrid.ActiveTheme as GroupPanelStyles; }
+		get { return _ownerGrid.CurrentTheme as GroupPanelStyles; }
 	}
 
 	private void OnGroupingChanged(object sender, GroupDescriptionsEventArgs e)
@@ -628,7 +628,7 @@ internal class GroupPanel : RowPanel, IDisposable
 		switch (e.PropertyName)
 		{
 			case "ShowClearButton":
-				RenderShowClearButton(_groupBinding.ShowClearButton);
+				RenderShowClearButton(_groupBinding.Visible);
 				break;
 			case "Text":
 				RenderText(_groupBinding.Text);
@@ -655,7 +655,7 @@ internal class GroupPanel : RowPanel, IDisposable
 				{
 					String caption = ((IFlexDataGrid)_groupBinding.Grid).GetFieldCaption(description.PropertyName);
 
-					Children.Add(new GroupPanelItem(caption, description.PropertyName, _groupBinding.ShowClearButton, _ownerGrid));
+					Children.Add(new GroupPanelItem(caption, description.PropertyName, _groupBinding.Visible, _ownerGrid));
 				}
 			}
 		}
@@ -738,7 +738,7 @@ internal class GroupPanel : RowPanel, IDisposable
 
 	internal IconsStyle Icons
 	{
-		get { return _groupBinding.IconsStyle; }
+		get { return _groupBinding.GridIconsStyle; }
 	}
 	#endregion internal
 }
@@ -767,8 +767,8 @@ internal class EmptyGroupLabel : TextElement
 
 	public void ApplyStyles()
 	{
-		Style = Styles.GetStyle(Styles.Group.Key);
-		Style common = Styles.GetStyle(Styles.Common.Key);
+		Style = Styles.CloneStyle(Styles.Group.FrameworkStyle);
+		Style common = Styles.CloneStyle(Styles.Common.FrameworkStyle);
 
 		Style.Font = common.Font;
 		Style.ForeColor = common.ForeColor;
@@ -780,6 +780,6 @@ internal class EmptyGroupLabel : TextElement
 
 	private GroupPanelStyles Styles
 	{
-		get { return _ownerGrid.ActiveTheme as GroupPanelStyles; }
+		get { return _ownerGrid.CurrentTheme as GroupPanelStyles; }
 	}
 }

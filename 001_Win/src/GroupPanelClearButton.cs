@@ -30,7 +30,7 @@ internal class GroupPanelClearButton : ButtonElement
     {
         // The style is rebuilt from the theme on every call, and the button is then sized to its
         // image plus margins and padding.
-        Style = _St.GetRenderStyle(_St.ClearButton._style);
+        Style = _St.CloneStyle(_St.ClearButton.FrameworkStyle);
         if (Style.BackImage == null)
         {
             // Without a custom image, the built-in icon for the item's IconsStyle is used, or Flat
@@ -60,6 +60,6 @@ internal class GroupPanelClearButton : ButtonElement
 
     GroupPanelStyles _St
     {
-        get { return _theme.ActiveTheme as GroupPanelStyles; }
+        get { return _theme.CurrentTheme as GroupPanelStyles; }
     }
 }

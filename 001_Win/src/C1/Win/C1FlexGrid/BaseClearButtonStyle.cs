@@ -32,20 +32,20 @@ namespace C1.Win.C1FlexGrid
 		private void Initialize()
 		{	
 			// Text in the clear button never wraps.
-			this.c1Style.WordWrap = false;
-			this.DesignTimeName = this.fullStyleName + Name;
+			this.FrameworkStyle.WordWrap = false;
+			this.Path = this.fullStyleName + Name;
 		}
 
-		internal override BasePropStyle ParentStyle
+		internal override BasePropStyle DefaultStyle
 		{
 			get
 			{
-				if (_colStyles == null) return null;
+				if (Provider == null) return null;
 
-                ClearButtonStyle cgrpStyle = ((GroupPanelStyles)_colStyles.Theme).ClearButton;
+                ClearButtonStyle cgrpStyle = ((GroupPanelStyles)Provider.DefaultTheme).ClearButton;
 
                 // The parent is matched by this style's exact name. A style with any name other
-                // than the three listed makes ParentStyle throw, so names must follow the
+                // than the three listed makes DefaultStyle throw, so names must follow the
                 // "ClearButton\State" form.
                 switch (Name)
 				{

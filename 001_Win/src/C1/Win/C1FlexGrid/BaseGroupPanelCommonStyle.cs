@@ -21,7 +21,7 @@ namespace C1.Win.C1FlexGrid
 			Initialize();			
 			// The style is replaced after Initialize has run, so it starts out blank. Making it a
 			// TintedStyle is what lets DragMarkerColor work on styles created by name.
-			c1Style = new TintedStyle(styleName);
+			FrameworkStyle = new TintedStyle(styleName);
 		}
 
 		internal BaseGroupPanelCommonStyle(C1.Framework.Style style) : base(style)
@@ -36,19 +36,19 @@ namespace C1.Win.C1FlexGrid
 
 		private void Initialize()
 		{	
-			this.DesignTimeName = this.fullStyleName + Name;			
+			this.Path = this.fullStyleName + Name;			
 		}
 		
-		internal override BasePropStyle ParentStyle
+		internal override BasePropStyle DefaultStyle
 		{
 			get
 			{
-				if (_colStyles == null) return null;
+				if (Provider == null) return null;
 
-                GroupPanelCommonStyle cgrpStyle = ((GroupPanelStyles)_colStyles.Theme).Common;
+                GroupPanelCommonStyle cgrpStyle = ((GroupPanelStyles)Provider.DefaultTheme).Common;
 
                 // Only the exact names "Common", "Common\Hot" and "Common\Disabled" have a parent.
-                // Any other name throws when ParentStyle is read.
+                // Any other name throws when DefaultStyle is read.
                 switch (Name)
 				{
                     case "Common": return cgrpStyle;

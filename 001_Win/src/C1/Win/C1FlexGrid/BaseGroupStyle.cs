@@ -28,24 +28,24 @@ namespace C1.Win.C1FlexGrid
 
         private void _Init()
         {
-            _style.WordWrap = false;
+            FrameworkStyle.WordWrap = false;
             // The storage key is built from Name when the style is constructed, for example
             // "C1FlexGrid\C1FlexGridGroupPanel\Group\Hot", so a later rename does not change it.
-            _storageName = rootName + Name;
+            Path = rootName + Name;
         }
         #endregion
 
         #region Overrides
 
-        internal override BasePropStyle OwnerStyle
+        internal override BasePropStyle DefaultStyle
         {
             get
             {
-                if (_panelSettings == null)
+                if (Provider == null)
                 {
                     return null;
                 }
-                GroupStyle groupStyle = ((GroupPanelStyles)_panelSettings.Styles).Group;
+                GroupStyle groupStyle = ((GroupPanelStyles)Provider.DefaultTheme).Group;
                 // Only the four group names are recognised. Any other name throws, which means a
                 // new sub-style needs a case here.
                 switch (Name)

@@ -46,7 +46,9 @@ namespace C1.Win.C1FlexGrid {
 
         public abstract void Reset();
 
-        internal abstract bool HasCustomStyles { get; }
+        internal abstract bool IsDefault { get; }
+
+        internal bool HasCustomStyles { get { return !IsDefault; } }
 
         internal abstract void LoadFromSettings(StyleReader reader);
 

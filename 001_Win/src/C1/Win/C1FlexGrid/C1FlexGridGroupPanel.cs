@@ -90,11 +90,11 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _kl.AutoExpand;
+                return _kl.ShowGroupTree;
             }
             set
             {
-                _kl.AutoExpand = value;
+                _kl.ShowGroupTree = value;
             }
         }
         #endregion
@@ -132,11 +132,11 @@ namespace C1.Win.C1FlexGrid
         }
 
         /// <summary>
-        /// True when the active colour differs from the one held in _rule.Items.
+        /// True when the active colour differs from the one held in _rule.DefaultTheme.
         /// </summary>
         internal bool ShouldSerializeBackColor()
         {
-            return !this.BackColor.Equals(((GroupPanelStyles)_rule.Items).Common.BackColor);
+            return !this.BackColor.Equals(((GroupPanelStyles)_rule.DefaultTheme).Common.BackColor);
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace C1.Win.C1FlexGrid
         /// </summary>
         protected void ResetBackColor()
         {
-            ((GroupPanelStyles)_rule.ActiveTheme).Common.ResetBackColor();
+            ((GroupPanelStyles)_rule.CurrentTheme).Common.ResetBackColor();
         }
         #endregion
 
@@ -163,12 +163,12 @@ namespace C1.Win.C1FlexGrid
 
         internal bool ShouldSerializeForeColor()
         {
-            return !this.ForeColor.Equals(((GroupPanelStyles)_rule.Items).Common.ForeColor);
+            return !this.ForeColor.Equals(((GroupPanelStyles)_rule.DefaultTheme).Common.ForeColor);
         }
 
         protected void ResetForeColor()
         {
-            ((GroupPanelStyles)_rule.ActiveTheme).Common.ResetForeColor();
+            ((GroupPanelStyles)_rule.CurrentTheme).Common.ResetForeColor();
         }
         #endregion
 
@@ -196,12 +196,12 @@ namespace C1.Win.C1FlexGrid
 
         internal bool ShouldSerializeBorderColor()
         {
-            return !this.BorderColor.Equals(((GroupPanelStyles)_rule.Items).Common.BorderColor);
+            return !this.BorderColor.Equals(((GroupPanelStyles)_rule.DefaultTheme).Common.BorderColor);
         }
 
         internal void ResetBorderColor()
         {
-            ((GroupPanelStyles)_rule.ActiveTheme).Common.ResetBorderColor();
+            ((GroupPanelStyles)_rule.CurrentTheme).Common.ResetBorderColor();
         }
         #endregion
 
@@ -288,13 +288,13 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _kl.C1Grid;
+                return _kl.Grid;
             }
             set
             {
                 // Any previous drag controller is disposed and replaced; setting null leaves _el
                 // disposed but still assigned.
-                _kl.C1Grid = value;
+                _kl.Grid = value;
 
                 if (_el != null) _el.Dispose();
                 if (value != null) _el = new GroupDragController(value, this);
@@ -313,11 +313,11 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _kl.DoHideColumns;
+                return _kl.HideGroupedColumns;
             }
             set
             {
-                _kl.DoHideColumns = value;
+                _kl.HideGroupedColumns = value;
             }
         }
         #endregion
@@ -334,11 +334,11 @@ namespace C1.Win.C1FlexGrid
             // -1 is the default value.
             get
             {
-                return _kl._max;
+                return _kl.MaxGroups;
             }
             set
             {
-                _kl._max = value;
+                _kl.MaxGroups = value;
             }
         }
         #endregion
@@ -354,11 +354,11 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _kl.DoShowRemove;
+                return _kl.Visible;
             }
             set
             {
-                _kl.DoShowRemove = value;
+                _kl.Visible = value;
             }
         }
         #endregion
@@ -375,22 +375,22 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _rule.ActiveTheme as GroupPanelStyles;
+                return _rule.CurrentTheme as GroupPanelStyles;
             }
             set
             {
-                _rule.ActiveTheme = value;
+                _rule.CurrentTheme = value;
             }
         }
 
         internal bool ShouldSerializeStyles()
         {
-            return !_rule.ActiveTheme.IsDefault;
+            return !_rule.CurrentTheme.IsDefault;
         }
 
         internal void ResetStyles()
         {
-            _rule.ActiveTheme.Reset();
+            _rule.CurrentTheme.Reset();
         }
         #endregion
 
@@ -435,7 +435,7 @@ namespace C1.Win.C1FlexGrid
             get
             {
                 if (_kl != null)
-                    return _kl.Value;
+                    return _kl.GridIconsStyle;
                 else
                     return IconsStyle.White2003;
             }
@@ -521,7 +521,7 @@ namespace C1.Win.C1FlexGrid
             XView.Element = _ul;
 
             XView.SizeChanged += new EventHandler(C1FlexGridGroupPanel_SizeChanged);
-            _rule.StyleChanged += new PropertyChangedEventHandler(_rule_StyleChanged);
+            _rule.ThemeChanged += new PropertyChangedEventHandler(_rule_StyleChanged);
 
             // Seed the cached colours so the first style change compares against real values and
             // not Color.Empty.
@@ -594,12 +594,12 @@ namespace C1.Win.C1FlexGrid
 
         internal void InsertGroup(string text, int pos, IList<GroupDescription> items)
         {
-            _kl.OnGroupingChange(text, pos, items);
+            _kl.AddGroupAt(text, pos, items);
         }
 
         internal bool CanGroupBy(IList<GroupDescription> items)
         {
-            return _kl.FixGroups(items);
+            return _kl.CanAddGroup(items);
         }
 
         /// <summary>
@@ -630,7 +630,7 @@ namespace C1.Win.C1FlexGrid
 
         internal void SetGroupSort(string text, int pos)
         {
-            _kl.InsertGroup(text, pos);
+            _kl.MoveGroup(text, pos);
         }
 
         internal void RemoveGroup(string text)
@@ -640,27 +640,27 @@ namespace C1.Win.C1FlexGrid
 
         internal void RemoveGroupAt(int index)
         {
-            _kl.OnRemove(index);
+            _kl.RemoveGroupAt(index);
         }
 
         internal void ExpandGroupAt(int index)
         {
-            _kl.OnExpand(index);
+            _kl.ExpandNodesAtLevel(index);
         }
 
         internal void CollapseGroupAt(int index)
         {
-            _kl.OnCollapse(index);
+            _kl.CollapseNodesAtLevel(index);
         }
 
         internal void ExpandAllGroups()
         {
-            _kl.FullExpand();
+            _kl.ExpandAll();
         }
 
         internal void CollapseAllGroups()
         {
-            _kl.FullCollapse();
+            _kl.CollapseAll();
         }
 
         internal void SetHeaderVisible(bool enable)
@@ -675,7 +675,7 @@ namespace C1.Win.C1FlexGrid
 
         internal int GetGroupIndex(string text)
         {
-            return _kl.GetIndex(text);
+            return _kl.IndexOfGroup(text);
         }
         #endregion
 
@@ -772,7 +772,7 @@ namespace C1.Win.C1FlexGrid
                 this.BorderStyle = BorderStyle.FixedSingle;
             }
 
-            _rule.ApplyNewTheme(rule);
+            _rule.ApplySettings(rule);
         }
 
         /// <summary>
@@ -822,7 +822,7 @@ namespace C1.Win.C1FlexGrid
                 {
                     // Handlers are detached before disposal so late events cannot reach a
                     // half-disposed control.
-                    _rule.StyleChanged -= new PropertyChangedEventHandler(_rule_StyleChanged);
+                    _rule.ThemeChanged -= new PropertyChangedEventHandler(_rule_StyleChanged);
                     _rule.Dispose();
                 }
                 if (_ul != null)

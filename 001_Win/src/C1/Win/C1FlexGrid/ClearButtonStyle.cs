@@ -21,8 +21,8 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		internal ClearButtonStyle(string name) : base(name)
 		{
-			this.c1Style.Hot = new C1.Framework.Style(Name + "\\" + "Hot");
-			this.c1Style.Disabled = new C1.Framework.Style(Name + "\\" + "Disabled");
+			this.FrameworkStyle.Hot = new C1.Framework.Style(Name + "\\" + "Hot");
+			this.FrameworkStyle.Disabled = new C1.Framework.Style(Name + "\\" + "Disabled");
 			this.Initialize();
 		}
 
@@ -37,8 +37,8 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		internal ClearButtonStyle(C1.Framework.Style style, string name) : base(style, name)
 		{
-			this.c1Style.Hot.Name = Name + "\\" + "Hot";
-			this.c1Style.Disabled.Name = Name + "\\" + "Disabled";
+			this.FrameworkStyle.Hot.Name = Name + "\\" + "Hot";
+			this.FrameworkStyle.Disabled.Name = Name + "\\" + "Disabled";
 			this.Initialize();
 		}
 		#region Collapsed style Private Methods
@@ -48,13 +48,13 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		private void Initialize()
 		{
-			this.c1Style.VerticalAlignment = Alignment.Center;
-			this.c1Style.BackImageAlignment = ImageAlignment.CenterCenter;
-			this.c1Style.BackImageScaling = ImageScaling.None;
-			this.c1Style.Hot.BackImageAlignment = ImageAlignment.CenterCenter;
-			this.c1Style.Hot.BackImageScaling = ImageScaling.None;
-			this.c1Style.Disabled.BackImageAlignment = ImageAlignment.CenterCenter;
-			this.c1Style.Disabled.BackImageScaling = ImageScaling.None;
+			this.FrameworkStyle.VerticalAlignment = Alignment.Center;
+			this.FrameworkStyle.BackImageAlignment = ImageAlignment.CenterCenter;
+			this.FrameworkStyle.BackImageScaling = ImageScaling.None;
+			this.FrameworkStyle.Hot.BackImageAlignment = ImageAlignment.CenterCenter;
+			this.FrameworkStyle.Hot.BackImageScaling = ImageScaling.None;
+			this.FrameworkStyle.Disabled.BackImageAlignment = ImageAlignment.CenterCenter;
+			this.FrameworkStyle.Disabled.BackImageScaling = ImageScaling.None;
 			UpdateHot();
 			UpdateDisabled();
 		}
@@ -74,12 +74,12 @@ namespace C1.Win.C1FlexGrid
 			{
 				// Only the left-top radius is read back. Any per-corner differences in the
 				// underlying style are lost on a get and set round trip.
-				return c1Style.Corners.LeftTop;
+				return FrameworkStyle.Corners.LeftTop;
 			}
 			set
 			{
 				// One value sets all four corners to the same radius.
-				c1Style.Corners = new C1.Framework.Corners(value);
+				FrameworkStyle.Corners = new C1.Framework.Corners(value);
 			}
 		}
 		
@@ -89,7 +89,7 @@ namespace C1.Win.C1FlexGrid
 		internal bool ShouldSerializeCorners()
 		{
 			// A property is saved at design time only when it differs from the theme's ClearButton
-			// style. That style comes from ParentStyle, which is null when no style collection is
+			// style. That style comes from DefaultStyle, which is null when no style collection is
 			// attached.
 			return !this.Corners.Equals(GetDefClearButtonStyle().Corners);
 		}
@@ -113,11 +113,11 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return c1Style.BackImage;
+				return FrameworkStyle.BackImage;
 			}
 			set
 			{
-				c1Style.BackImage = value;
+				FrameworkStyle.BackImage = value;
 			}
 		}
 		
@@ -149,11 +149,11 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return c1Style.Padding;
+				return FrameworkStyle.Padding;
 			}
 			set
 			{
-				c1Style.Padding = value;
+				FrameworkStyle.Padding = value;
 			}
 		}
 		
@@ -184,11 +184,11 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return c1Style.Margins;
+				return FrameworkStyle.Margins;
 			}
 			set
 			{
-				c1Style.Margins = value;
+				FrameworkStyle.Margins = value;
 			}
 		}
 		
@@ -221,7 +221,7 @@ namespace C1.Win.C1FlexGrid
 			{
 				// Each get returns a new wrapper around the same underlying Hot style. Changes
 				// made through it persist, but the wrapper object itself is not kept.
-				return new BaseClearButtonStyle(this.c1Style.Hot, "ClearButton" + "\\" + "Hot") { _colStyles = this._colStyles };
+				return new BaseClearButtonStyle(this.FrameworkStyle.Hot, "ClearButton" + "\\" + "Hot") { Provider = this.Provider };
 			}
 			set
 			{
@@ -229,7 +229,7 @@ namespace C1.Win.C1FlexGrid
 				// are copied into the existing Hot style rather than replacing it, then the shared
 				// layout values are copied back over them.
 				if (Hot != null)
-					Hot.CopyFrom(value.c1Style);
+					Hot.LoadFromStyle(value.FrameworkStyle);
 				UpdateHot();
 			}
 		}
@@ -247,7 +247,7 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		internal void ResetHot()
 		{
-			this.Hot.Reset();
+			this.Hot.LoadFromDefault();
 		}		
 		/// <summary>
 		/// Gets or sets the style to be used when the element is disabled.
@@ -260,12 +260,12 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return new BaseClearButtonStyle(this.c1Style.Disabled, "ClearButton" + "\\" + "Disabled") { _colStyles = this._colStyles };
+				return new BaseClearButtonStyle(this.FrameworkStyle.Disabled, "ClearButton" + "\\" + "Disabled") { Provider = this.Provider };
 			}
 			set
 			{
 				if (Disabled != null)
-					Disabled.CopyFrom(value.c1Style);
+					Disabled.LoadFromStyle(value.FrameworkStyle);
 				UpdateDisabled();
 			}
 		}
@@ -283,7 +283,7 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		internal void ResetDisabled()
 		{
-			this.Disabled.Reset();
+			this.Disabled.LoadFromDefault();
 		}
 		#endregion
 
@@ -293,25 +293,25 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		private void UpdateHot()
 		{
-			c1Style.Hot.BackImage = c1Style.BackImage;
-			c1Style.Hot.Corners = c1Style.Corners;
-			c1Style.Hot.Padding = c1Style.Padding;
-			c1Style.Hot.Margins = c1Style.Margins;
-			c1Style.Hot.VerticalAlignment = c1Style.VerticalAlignment;
+			FrameworkStyle.Hot.BackImage = FrameworkStyle.BackImage;
+			FrameworkStyle.Hot.Corners = FrameworkStyle.Corners;
+			FrameworkStyle.Hot.Padding = FrameworkStyle.Padding;
+			FrameworkStyle.Hot.Margins = FrameworkStyle.Margins;
+			FrameworkStyle.Hot.VerticalAlignment = FrameworkStyle.VerticalAlignment;
 		}
 
 		private void UpdateDisabled()
 		{			
-			c1Style.Disabled.BackImage = c1Style.BackImage;
-			c1Style.Disabled.Corners = c1Style.Corners;
-			c1Style.Disabled.Padding = c1Style.Padding;
-			c1Style.Disabled.Margins = c1Style.Margins;
-			c1Style.Disabled.VerticalAlignment = c1Style.VerticalAlignment;
+			FrameworkStyle.Disabled.BackImage = FrameworkStyle.BackImage;
+			FrameworkStyle.Disabled.Corners = FrameworkStyle.Corners;
+			FrameworkStyle.Disabled.Padding = FrameworkStyle.Padding;
+			FrameworkStyle.Disabled.Margins = FrameworkStyle.Margins;
+			FrameworkStyle.Disabled.VerticalAlignment = FrameworkStyle.VerticalAlignment;
 		}
 
 		private ClearButtonStyle GetDefClearButtonStyle()
 		{
-			return (ClearButtonStyle)ParentStyle;
+			return (ClearButtonStyle)DefaultStyle;
 		}
 
 		#region Persistence
@@ -322,28 +322,28 @@ namespace C1.Win.C1FlexGrid
 		/// missing key falls back to the theme default, but nothing is read when there is no parent
 		/// style.
 		/// </summary>
-		internal override void LoadFrom(StyleReader reader)
+		internal override void LoadFromSettings(StyleReader reader)
 		{
-			base.LoadFrom(reader);
-			this.Hot.LoadFrom(reader);
-			this.Disabled.LoadFrom(reader);
+			base.LoadFromSettings(reader);
+			this.Hot.LoadFromSettings(reader);
+			this.Disabled.LoadFromSettings(reader);
 			ClearButtonStyle def = GetDefClearButtonStyle();
 			if (def != null)
 			{
-				this.Corners = reader.GetInt(string.Concat(DesignTimeName, "\\", "Corners"), def.Corners);
-				this.Image = reader.GetImage(string.Concat(DesignTimeName, "\\", "Image"), def.Image);
-				this.Margins = BaseStyle.GetThickness(reader, string.Concat(DesignTimeName, "\\", "Margins"), def.Margins);
-				this.Padding = BaseStyle.GetThickness(reader, string.Concat(DesignTimeName, "\\", "Padding"), def.Padding);
+				this.Corners = reader.GetInt(string.Concat(Path, "\\", "Corners"), def.Corners);
+				this.Image = reader.GetImage(string.Concat(Path, "\\", "Image"), def.Image);
+				this.Margins = BaseStyle.GetThickness(reader, string.Concat(Path, "\\", "Margins"), def.Margins);
+				this.Padding = BaseStyle.GetThickness(reader, string.Concat(Path, "\\", "Padding"), def.Padding);
 			}
 			UpdateHot();
 			UpdateDisabled();
 		}
 
-		internal override void CopyFrom(C1.Framework.Style style)
+		internal override void LoadFromStyle(C1.Framework.Style style)
 		{
-			base.CopyFrom(style);
-			Hot.CopyFrom(style.Hot);
-			Disabled.CopyFrom(style.Disabled);
+			base.LoadFromStyle(style);
+			Hot.LoadFromStyle(style.Hot);
+			Disabled.LoadFromStyle(style.Disabled);
 			this.Corners = style.Corners.LeftTop;
 			// The image is cloned so this style and the source do not share one Image instance. A
 			// null image stays null.
@@ -360,13 +360,13 @@ namespace C1.Win.C1FlexGrid
 			}
 		}
 
-		internal override BasePropStyle ParentStyle
+		internal override BasePropStyle DefaultStyle
 		{
 			get
 			{
 				// The parent is the ClearButton style of the theme that owns the collection. With
 				// no collection there is no default to compare against.
-				return (this._colStyles != null) ? ((GroupPanelStyles)this._colStyles.Theme).ClearButton : null;
+				return (this.Provider != null) ? ((GroupPanelStyles)this.Provider.DefaultTheme).ClearButton : null;
 			}
 		}
 		#endregion		

@@ -16,8 +16,8 @@ namespace C1.Win.C1FlexGrid
 	{
 		internal GroupPanelCommonStyle(string name) : base(name)
 		{
-			this.c1Style.Hot = new C1.Framework.Style(Name + "\\" + "Hot");
-			this.c1Style.Disabled = new C1.Framework.Style(Name + "\\" + "Disabled");
+			this.FrameworkStyle.Hot = new C1.Framework.Style(Name + "\\" + "Hot");
+			this.FrameworkStyle.Disabled = new C1.Framework.Style(Name + "\\" + "Disabled");
 			this.Initialize();
 		}
 
@@ -28,8 +28,8 @@ namespace C1.Win.C1FlexGrid
 
 		internal GroupPanelCommonStyle(C1.Framework.Style style, string name) : base(style, name)
 		{
-			this.c1Style.Hot.Name = Name + "\\" + "Hot";
-			this.c1Style.Disabled.Name = Name + "\\" + "Disabled";
+			this.FrameworkStyle.Hot.Name = Name + "\\" + "Hot";
+			this.FrameworkStyle.Disabled.Name = Name + "\\" + "Disabled";
 			this.Initialize();
 		}
 		#region Collapsed style Private Methods
@@ -54,11 +54,11 @@ namespace C1.Win.C1FlexGrid
 			{
 				// The drag marker color is stored as the tint, so the underlying style must be a
 				// TintedStyle. With any other style the cast yields null and this access throws.
-				return (c1Style as TintedStyle).Tint;
+				return (FrameworkStyle as TintedStyle).Tint;
 			}
 			set
 			{
-				(c1Style as TintedStyle).Tint = value;
+				(FrameworkStyle as TintedStyle).Tint = value;
 			}
 		}
 		
@@ -89,11 +89,11 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return c1Style.Font;
+				return FrameworkStyle.Font;
 			}
 			set
 			{
-				c1Style.Font = value;
+				FrameworkStyle.Font = value;
 			}
 		}
 		
@@ -130,11 +130,11 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return c1Style.Padding;
+				return FrameworkStyle.Padding;
 			}
 			set
 			{
-				c1Style.Padding = value;
+				FrameworkStyle.Padding = value;
 			}
 		}
 		
@@ -165,11 +165,11 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return c1Style.Margins;
+				return FrameworkStyle.Margins;
 			}
 			set
 			{
-				c1Style.Margins = value;
+				FrameworkStyle.Margins = value;
 			}
 		}
 		
@@ -202,13 +202,13 @@ namespace C1.Win.C1FlexGrid
 			get
 			{
 				// Each get returns a fresh wrapper over the same Hot style. Its name "Common\Hot"
-				// must match what BaseGroupPanelCommonStyle.ParentStyle expects.
-				return new BaseGroupPanelCommonStyle(this.c1Style.Hot, "Common" + "\\" + "Hot") { _colStyles = this._colStyles };
+				// must match what BaseGroupPanelCommonStyle.DefaultStyle expects.
+				return new BaseGroupPanelCommonStyle(this.FrameworkStyle.Hot, "Common" + "\\" + "Hot") { Provider = this.Provider };
 			}
 			set
 			{
 				if (Hot != null)
-					Hot.CopyFrom(value.c1Style);
+					Hot.LoadFromStyle(value.FrameworkStyle);
 				UpdateHot();
 			}
 		}
@@ -226,7 +226,7 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		internal void ResetHot()
 		{
-			this.Hot.Reset();
+			this.Hot.LoadFromDefault();
 		}		
 		/// <summary>
 		/// Gets or sets the style to be used when the element is disabled.
@@ -239,12 +239,12 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return new BaseGroupPanelCommonStyle(this.c1Style.Disabled, "Common" + "\\" + "Disabled") { _colStyles = this._colStyles };
+				return new BaseGroupPanelCommonStyle(this.FrameworkStyle.Disabled, "Common" + "\\" + "Disabled") { Provider = this.Provider };
 			}
 			set
 			{
 				if (Disabled != null)
-					Disabled.CopyFrom(value.c1Style);
+					Disabled.LoadFromStyle(value.FrameworkStyle);
 				UpdateDisabled();
 			}
 		}
@@ -262,7 +262,7 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		internal void ResetDisabled()
 		{
-			this.Disabled.Reset();
+			this.Disabled.LoadFromDefault();
 		}		
 		/// <summary>
 		/// Gets or sets the background image displayed in the control.
@@ -275,11 +275,11 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return c1Style.BackImage;
+				return FrameworkStyle.BackImage;
 			}
 			set
 			{
-				c1Style.BackImage = value;
+				FrameworkStyle.BackImage = value;
 			}
 		}
 		/// <summary>
@@ -293,16 +293,16 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return c1Style.BackImageScaling;
+				return FrameworkStyle.BackImageScaling;
 			}
 			set
 			{
 				// Auto is not kept; it is stored as Stretch, so setting Auto reads back as
 				// Stretch.
 				if (value == ImageScaling.Auto)
-					c1Style.BackImageScaling = ImageScaling.Stretch;
+					FrameworkStyle.BackImageScaling = ImageScaling.Stretch;
 				else
-					c1Style.BackImageScaling = value;
+					FrameworkStyle.BackImageScaling = value;
 			}
 		}
 		/// <summary>
@@ -316,11 +316,11 @@ namespace C1.Win.C1FlexGrid
 		{
 			get
 			{
-				return c1Style.BackImageAlignment;
+				return FrameworkStyle.BackImageAlignment;
 			}
 			set
 			{
-				c1Style.BackImageAlignment = value;
+				FrameworkStyle.BackImageAlignment = value;
 			}
 		}
 		#endregion
@@ -331,28 +331,28 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		private void UpdateHot()
 		{
-			c1Style.Hot.Font = c1Style.Font;
-			c1Style.Hot.Padding = c1Style.Padding;
-			c1Style.Hot.Margins = c1Style.Margins;
+			FrameworkStyle.Hot.Font = FrameworkStyle.Font;
+			FrameworkStyle.Hot.Padding = FrameworkStyle.Padding;
+			FrameworkStyle.Hot.Margins = FrameworkStyle.Margins;
 		}
 
 		private void UpdateDisabled()
 		{			
-			c1Style.Disabled.Font = c1Style.Font;
-			c1Style.Disabled.Padding = c1Style.Padding;
-			c1Style.Disabled.Margins = c1Style.Margins;
+			FrameworkStyle.Disabled.Font = FrameworkStyle.Font;
+			FrameworkStyle.Disabled.Padding = FrameworkStyle.Padding;
+			FrameworkStyle.Disabled.Margins = FrameworkStyle.Margins;
 		}
 
 		private GroupPanelCommonStyle GetCommonStyle()
 		{
-			return (GroupPanelCommonStyle)ParentStyle;
+			return (GroupPanelCommonStyle)DefaultStyle;
 		}
 
-		internal override BasePropStyle ParentStyle
+		internal override BasePropStyle DefaultStyle
 		{
 			get
 			{
-				return (this._colStyles != null) ? ((GroupPanelStyles)this._colStyles.Theme).Common : null;
+				return (this.Provider != null) ? ((GroupPanelStyles)this.Provider.DefaultTheme).Common : null;
 			}
 		}
 
@@ -366,11 +366,11 @@ namespace C1.Win.C1FlexGrid
 			}
 		}
 
-		internal override void CopyFrom(C1.Framework.Style style)
+		internal override void LoadFromStyle(C1.Framework.Style style)
 		{
-			base.CopyFrom(style);
-			Hot.CopyFrom(style.Hot);
-			Disabled.CopyFrom(style.Disabled);
+			base.LoadFromStyle(style);
+			Hot.LoadFromStyle(style.Hot);
+			Disabled.LoadFromStyle(style.Disabled);
 			this.Font = style.Font;
 			this.Margins = style.Margins;
 			this.Padding = style.Padding;
@@ -381,18 +381,18 @@ namespace C1.Win.C1FlexGrid
 		/// margins loaded below. Moving UpdateHot or UpdateDisabled earlier would leave them with
 		/// stale values.
 		/// </summary>
-		internal override void LoadFrom(StyleReader reader)
+		internal override void LoadFromSettings(StyleReader reader)
 		{
-			base.LoadFrom(reader);
-			this.Hot.LoadFrom(reader);
-			this.Disabled.LoadFrom(reader);
+			base.LoadFromSettings(reader);
+			this.Hot.LoadFromSettings(reader);
+			this.Disabled.LoadFromSettings(reader);
 			GroupPanelCommonStyle def = GetCommonStyle();
 			if (def != null)
 			{
-				this.DragMarkerColor = BaseStyle.GetColor(reader, string.Concat(DesignTimeName, "\\", "DragMarkerColor"), def.DragMarkerColor);
-				this.Font = BaseStyle.GetFont(reader, string.Concat(DesignTimeName, "\\", "Font"), def.Font);
-				this.Margins = BaseStyle.GetThickness(reader, string.Concat(DesignTimeName, "\\", "Margins"), def.Margins);
-				this.Padding = BaseStyle.GetThickness(reader, string.Concat(DesignTimeName, "\\", "Padding"), def.Padding);				
+				this.DragMarkerColor = BaseStyle.GetColor(reader, string.Concat(Path, "\\", "DragMarkerColor"), def.DragMarkerColor);
+				this.Font = BaseStyle.GetFont(reader, string.Concat(Path, "\\", "Font"), def.Font);
+				this.Margins = BaseStyle.GetThickness(reader, string.Concat(Path, "\\", "Margins"), def.Margins);
+				this.Padding = BaseStyle.GetThickness(reader, string.Concat(Path, "\\", "Padding"), def.Padding);				
 			}
 			UpdateHot();
 			UpdateDisabled();

@@ -43,13 +43,13 @@ using System.ComponentModel;
 			{
 				// Each access wraps the stored style in a new object tied to this theme's
 				// collection. Changes go to the stored style; the wrapper is not kept.
-				return new GroupPanelCommonStyle(GetStyle("Common")) { _colStyles = this._declStyles };
+				return new GroupPanelCommonStyle(GetStyle("Common")) { Provider = this.Provider };
 			}
 			set
 			{
 				// The passed style's underlying object is stored under "Common". Its Hot and
 				// Disabled sub-styles come along with it.
-				SetStyle(value.c1Style, "Common");
+				SetStyle(value.FrameworkStyle, "Common");
 			}
 		}
 		/// <summary>
@@ -65,7 +65,7 @@ using System.ComponentModel;
 		/// </summary>
 		internal void ResetCommon()
 		{
-			this.Common.Reset();
+			this.Common.LoadFromDefault();
 		}
 		
 		/// <summary>
@@ -80,11 +80,11 @@ using System.ComponentModel;
 		{
 			get
 			{
-				return new GroupStyle(GetStyle("Group")) { _colStyles = this._declStyles };
+				return new GroupStyle(GetStyle("Group")) { Provider = this.Provider };
 			}
 			set
 			{
-				SetStyle(value.c1Style, "Group");
+				SetStyle(value.FrameworkStyle, "Group");
 			}
 		}
 		/// <summary>
@@ -100,7 +100,7 @@ using System.ComponentModel;
 		/// </summary>
 		internal void ResetGroup()
 		{
-			this.Group.Reset();
+			this.Group.LoadFromDefault();
 		}
 		
 		
@@ -116,11 +116,11 @@ using System.ComponentModel;
 		{
 			get
 			{
-                return new ClearButtonStyle(GetStyle("ClearButton")) { _colStyles = this._declStyles };
+                return new ClearButtonStyle(GetStyle("ClearButton")) { Provider = this.Provider };
 			}
 			set
 			{
-				SetStyle(value.c1Style, "ClearButton");
+				SetStyle(value.FrameworkStyle, "ClearButton");
 			}
 		}
 		/// <summary>
@@ -136,7 +136,7 @@ using System.ComponentModel;
 		/// </summary>
 		internal void ResetClearButton()
 		{
-			this.ClearButton.Reset();
+			this.ClearButton.LoadFromDefault();
 		}
 		
 		/// <summary>
@@ -145,20 +145,20 @@ using System.ComponentModel;
 		/// </summary>
 		private void Initialize(GroupPanelStyles prototype)
 		{
-			_isConstruct = false;			
-			this.Common.CopyFrom(prototype.Common.c1Style);
-			this.Group.CopyFrom(prototype.Group.c1Style);
-			this.ClearButton.CopyFrom(prototype.ClearButton.c1Style);
+			NotificationsEnabled = false;			
+			this.Common.LoadFromStyle(prototype.Common.FrameworkStyle);
+			this.Group.LoadFromStyle(prototype.Group.FrameworkStyle);
+			this.ClearButton.LoadFromStyle(prototype.ClearButton.FrameworkStyle);
 			
 
-			_isConstruct = true;
+			NotificationsEnabled = true;
 			OnPropertyChanged(this, new PropertyChangedEventArgs("GroupPanelStyles"));
 		}
 
 		/// <summary>
 		/// Only the panel's Common font changes. Group and ClearButton keep their own settings.
 		/// </summary>
-		internal override void SetFont(Font Font)
+		internal override void ApplyFont(Font Font)
 		{			
 			Common.Font = Font;			
 		}
@@ -178,26 +178,26 @@ using System.ComponentModel;
 		{
 			// Same pattern as Initialize: the three resets run without notifications, followed by
 			// one change event.
-			_isConstruct = false;			
-			Common.Reset();
-			Group.Reset();
-			ClearButton.Reset();
+			NotificationsEnabled = false;			
+			Common.LoadFromDefault();
+			Group.LoadFromDefault();
+			ClearButton.LoadFromDefault();
 			
 
-			_isConstruct = true;
+			NotificationsEnabled = true;
 			OnPropertyChanged(this, new PropertyChangedEventArgs("GroupPanelStyles"));
 		}
 
-		internal override void LoadFrom(StyleReader reader)
+		internal override void LoadFromSettings(StyleReader reader)
 		{
-			_isConstruct = false;			
-			Common.LoadFrom(reader);
-			Group.LoadFrom(reader);
-			ClearButton.LoadFrom(reader);
+			NotificationsEnabled = false;			
+			Common.LoadFromSettings(reader);
+			Group.LoadFromSettings(reader);
+			ClearButton.LoadFromSettings(reader);
 			
 
 
-			_isConstruct = true;
+			NotificationsEnabled = true;
 			OnPropertyChanged(this, new PropertyChangedEventArgs("GroupPanelStyles"));
 		}
 	}

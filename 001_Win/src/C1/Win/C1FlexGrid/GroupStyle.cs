@@ -15,9 +15,9 @@ namespace C1.Win.C1FlexGrid
         /// </summary>
         internal GroupStyle(string name) : base(name)
         {
-            _style.Hot = new Framework.Style(Name + @"\Hot");
-            _style.Pressed = new Framework.Style(Name + @"\Pressed");
-            _style.Disabled = new Framework.Style(Name + @"\Disabled");
+            FrameworkStyle.Hot = new Framework.Style(Name + @"\Hot");
+            FrameworkStyle.Pressed = new Framework.Style(Name + @"\Pressed");
+            FrameworkStyle.Disabled = new Framework.Style(Name + @"\Disabled");
             _Init();
         }
 
@@ -32,9 +32,9 @@ namespace C1.Win.C1FlexGrid
         /// </summary>
         internal GroupStyle(Framework.Style pstyle, string name) : base(pstyle, name)
         {
-            _style.Hot.Name = Name + @"\Hot";
-            _style.Pressed.Name = Name + @"\Pressed";
-            _style.Disabled.Name = Name + @"\Disabled";
+            FrameworkStyle.Hot.Name = Name + @"\Hot";
+            FrameworkStyle.Pressed.Name = Name + @"\Pressed";
+            FrameworkStyle.Disabled.Name = Name + @"\Disabled";
             _Init();
         }
 
@@ -44,9 +44,9 @@ namespace C1.Win.C1FlexGrid
         /// </summary>
         private void _Init()
         {
-            if (_style != null)
+            if (FrameworkStyle != null)
             {
-                _style.VerticalAlignment = Alignment.Center;
+                FrameworkStyle.VerticalAlignment = Alignment.Center;
             }
             _UpdateHot();
             _UpdatePressed();
@@ -62,8 +62,8 @@ namespace C1.Win.C1FlexGrid
         {
             // Only the left-top radius is read, so corners with differing radii come back as one
             // value. Setting the property makes all four radii equal.
-            get { return _style.Corners.LeftTop; }
-            set { _style.Corners = new Corners(value); }
+            get { return FrameworkStyle.Corners.LeftTop; }
+            set { FrameworkStyle.Corners = new Corners(value); }
         }
 
         /// <summary>
@@ -86,8 +86,8 @@ namespace C1.Win.C1FlexGrid
         [C1Description("Style.Padding", "Gets or sets the thickness of the padding between the element edges and its content."), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public virtual Thickness Padding
         {
-            get { return _style.Padding; }
-            set { _style.Padding = value; }
+            get { return FrameworkStyle.Padding; }
+            set { FrameworkStyle.Padding = value; }
         }
 
         internal bool ShouldSerializePadding()
@@ -106,8 +106,8 @@ namespace C1.Win.C1FlexGrid
         [C1Description("Style.Margins", "Gets or sets the thickness of the margins around the element."), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public virtual Thickness Margins
         {
-            get { return _style.Margins; }
-            set { _style.Margins = value; }
+            get { return FrameworkStyle.Margins; }
+            set { FrameworkStyle.Margins = value; }
         }
 
         internal bool ShouldSerializeMargins()
@@ -130,17 +130,17 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                // Each get wraps the same _style.Hot in a new BaseGroupStyle, so changes made
+                // Each get wraps the same FrameworkStyle.Hot in a new BaseGroupStyle, so changes made
                 // through the returned object reach this style, but the object itself is never the
                 // same instance twice.
-                return new BaseGroupStyle(_style.Hot, "Group\\Hot") { _panelSettings = _panelSettings };
+                return new BaseGroupStyle(FrameworkStyle.Hot, "Group\\Hot") { Provider = Provider };
             }
             set
             {
                 // The setter copies values in and never replaces the reference. It then resets the
                 // layout fields, so the corners, padding and margins of the assigned style are
                 // overwritten by this style's own.
-                if (Hot != null) Hot.CopyFrom(value._style);
+                if (Hot != null) Hot.LoadFromStyle(value.FrameworkStyle);
                 _UpdateHot();
             }
         }
@@ -152,7 +152,7 @@ namespace C1.Win.C1FlexGrid
 
         internal void ResetHot()
         {
-            Hot.SetToDefault();
+            Hot.LoadFromDefault();
         }
         #endregion
 
@@ -165,11 +165,11 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return new BaseGroupStyle(_style.Pressed, "Group\\Pressed") { _panelSettings = _panelSettings };
+                return new BaseGroupStyle(FrameworkStyle.Pressed, "Group\\Pressed") { Provider = Provider };
             }
             set
             {
-                if (Pressed != null) Pressed.CopyFrom(value._style);
+                if (Pressed != null) Pressed.LoadFromStyle(value.FrameworkStyle);
                 _UpdatePressed();
             }
         }
@@ -181,7 +181,7 @@ namespace C1.Win.C1FlexGrid
 
         internal void ResetPressed()
         {
-            Pressed.SetToDefault();
+            Pressed.LoadFromDefault();
         }
         #endregion
 
@@ -194,11 +194,11 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return new BaseGroupStyle(_style.Disabled, "Group\\Disabled") { _panelSettings = _panelSettings };
+                return new BaseGroupStyle(FrameworkStyle.Disabled, "Group\\Disabled") { Provider = Provider };
             }
             set
             {
-                if (Disabled != null) Disabled.CopyFrom(value._style);
+                if (Disabled != null) Disabled.LoadFromStyle(value.FrameworkStyle);
                 _UpdateDisabled();
             }
         }
@@ -210,7 +210,7 @@ namespace C1.Win.C1FlexGrid
 
         internal void ResetDisabled()
         {
-            Disabled.SetToDefault();
+            Disabled.LoadFromDefault();
         }
         #endregion
 
@@ -221,31 +221,31 @@ namespace C1.Win.C1FlexGrid
         /// </summary>
         private void _UpdateHot()
         {
-            _style.Hot.Corners = _style.Corners;
-            _style.Hot.Padding = _style.Padding;
-            _style.Hot.Margins = _style.Margins;
-            _style.Hot.VerticalAlignment = _style.VerticalAlignment;
+            FrameworkStyle.Hot.Corners = FrameworkStyle.Corners;
+            FrameworkStyle.Hot.Padding = FrameworkStyle.Padding;
+            FrameworkStyle.Hot.Margins = FrameworkStyle.Margins;
+            FrameworkStyle.Hot.VerticalAlignment = FrameworkStyle.VerticalAlignment;
         }
 
         private void _UpdatePressed()
         {
-            _style.Pressed.Corners = _style.Corners;
-            _style.Pressed.Padding = _style.Padding;
-            _style.Pressed.Margins = _style.Margins;
-            _style.Pressed.VerticalAlignment = _style.VerticalAlignment;
+            FrameworkStyle.Pressed.Corners = FrameworkStyle.Corners;
+            FrameworkStyle.Pressed.Padding = FrameworkStyle.Padding;
+            FrameworkStyle.Pressed.Margins = FrameworkStyle.Margins;
+            FrameworkStyle.Pressed.VerticalAlignment = FrameworkStyle.VerticalAlignment;
         }
 
         private void _UpdateDisabled()
         {
-            _style.Disabled.Corners = _style.Corners;
-            _style.Disabled.Padding = _style.Padding;
-            _style.Disabled.Margins = _style.Margins;
-            _style.Disabled.VerticalAlignment = _style.VerticalAlignment;
+            FrameworkStyle.Disabled.Corners = FrameworkStyle.Corners;
+            FrameworkStyle.Disabled.Padding = FrameworkStyle.Padding;
+            FrameworkStyle.Disabled.Margins = FrameworkStyle.Margins;
+            FrameworkStyle.Disabled.VerticalAlignment = FrameworkStyle.VerticalAlignment;
         }
 
         private GroupStyle _ParentStyle
         {
-            get { return (GroupStyle)OwnerStyle; }
+            get { return (GroupStyle)DefaultStyle; }
         }
         #endregion
 
@@ -254,14 +254,14 @@ namespace C1.Win.C1FlexGrid
         /// Sub-styles are loaded before the layout values, and the _Update calls run last, so the
         /// sub-styles end up with the loaded layout.
         /// </summary>
-        internal override void LoadFrom(StyleReader storage)
+        internal override void LoadFromSettings(StyleReader storage)
         {
-            base.LoadFrom(storage);
+            base.LoadFromSettings(storage);
 
             // sub-styles
-            Hot.LoadFrom(storage);
-            Pressed.LoadFrom(storage);
-            Disabled.LoadFrom(storage);
+            Hot.LoadFromSettings(storage);
+            Pressed.LoadFromSettings(storage);
+            Disabled.LoadFromSettings(storage);
 
             // parentstyle, for merging properties
             GroupStyle parentStyle = _ParentStyle;
@@ -269,9 +269,9 @@ namespace C1.Win.C1FlexGrid
             // values stay.
             if (parentStyle != null)
             {
-                Margins = GetThickness(storage, _storageName + @"\Margins", parentStyle.Margins);
-                Padding = GetThickness(storage, _storageName + @"\Padding", parentStyle.Padding);
-                Corners = storage.GetInt(_storageName + @"\Corners", parentStyle.Corners);
+                Margins = GetThickness(storage, Path + @"\Margins", parentStyle.Margins);
+                Padding = GetThickness(storage, Path + @"\Padding", parentStyle.Padding);
+                Corners = storage.GetInt(Path + @"\Corners", parentStyle.Corners);
             }
 
             _UpdateHot();
@@ -282,14 +282,14 @@ namespace C1.Win.C1FlexGrid
         /// <summary>
         /// Only LeftTop is copied, so a source with uneven corner radii becomes uniform here.
         /// </summary>
-        internal override void CopyFrom(Framework.Style src)
+        internal override void LoadFromStyle(Framework.Style src)
         {
-            base.CopyFrom(src);
+            base.LoadFromStyle(src);
 
             // sub-styles
-            Hot.CopyFrom(src.Hot);
-            Pressed.CopyFrom(src.Pressed);
-            Disabled.CopyFrom(src.Disabled);
+            Hot.LoadFromStyle(src.Hot);
+            Pressed.LoadFromStyle(src.Pressed);
+            Disabled.LoadFromStyle(src.Disabled);
 
             // margins, padding, corners
             Margins = src.Margins;
@@ -315,13 +315,13 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
-        internal override BasePropStyle OwnerStyle
+        internal override BasePropStyle DefaultStyle
         {
             get
             {
-                if (_panelSettings != null)
+                if (Provider != null)
                 {
-                    return ((GroupPanelStyles)_panelSettings.Styles).Group;
+                    return ((GroupPanelStyles)Provider.DefaultTheme).Group;
                 }
                 return null;
             }
