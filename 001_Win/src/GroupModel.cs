@@ -275,12 +275,12 @@ internal class GroupModel : INotifyPropertyChanged, IDisposable
 
     internal void ExpandAll()
     {
-        SetAllNodesCollapsed(true);
+        SetAllNodesCollapsed(false);
     }
 
     internal void CollapseAll()
     {
-        SetAllNodesCollapsed(false);
+        SetAllNodesCollapsed(true);
     }
 
     /// <summary>

@@ -144,8 +144,8 @@ internal class GroupPanelContextMenu : ContextMenuStrip
     }
 
     /// <summary>
-    /// The handlers that run for each group item do not act as their names suggest. The Expand item
-    /// calls CollapseGroupAt, Collapse calls RemoveGroupAt, and Clear calls ExpandGroupAt.
+    /// The handlers that run for each group item act on the group the menu was opened over: the
+    /// Expand item calls ExpandGroupAt, Collapse calls CollapseGroupAt, and Clear calls RemoveGroupAt.
     /// </summary>
     private void _contextMenuExpandGroup_Click(object sender, EventArgs e)
     {
@@ -154,7 +154,7 @@ internal class GroupPanelContextMenu : ContextMenuStrip
             C1FlexGrid gridControl = _groupPanel.FlexGrid;
             if (gridControl != null && gridControl.GroupDescriptions != null)
             {
-                _groupPanel.CollapseGroupAt(this._groupLevel);
+                _groupPanel.ExpandGroupAt(this._groupLevel);
             }
         }
         // The index is reset after each group action, so a stale index cannot be reused before the
@@ -169,7 +169,7 @@ internal class GroupPanelContextMenu : ContextMenuStrip
             C1FlexGrid gridControl = _groupPanel.FlexGrid;
             if (gridControl != null && gridControl.GroupDescriptions != null)
             {
-                _groupPanel.RemoveGroupAt(this._groupLevel);
+                _groupPanel.CollapseGroupAt(this._groupLevel);
             }
         }
         this._groupLevel = -1;
@@ -179,7 +179,7 @@ internal class GroupPanelContextMenu : ContextMenuStrip
     {
         if (this._groupLevel > -1 && _groupPanel != null)
         {
-            _groupPanel.ExpandGroupAt(this._groupLevel);
+            _groupPanel.RemoveGroupAt(this._groupLevel);
         }
         this._groupLevel = -1;
     }
