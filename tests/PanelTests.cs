@@ -1,8 +1,13 @@
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing;
+using System.Globalization;
+using System.Resources;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
+using C1.Win.C1FlexGrid.Design;
 using Xunit;
 
 /// <summary>
@@ -182,9 +187,93 @@ public class PanelTests
             Assert.Equal(new[] { "Country" }, host.GroupNames());
             Assert.Equal(new[] { "City", "Year" }, host.Grid.Cols.Where(c => c.Visible).Select(c => c.Name));
 
+            int changed = 0;
+            host.Panel.TextChanged += (s, e) => changed++;
             host.Panel.Text = "Drop here";
+            host.Panel.Text = "Drop here";
+            host.Panel.SuppressTextUpdates = true;
+            host.Panel.Text = "ignored";
+            host.Panel.SuppressTextUpdates = false;
             host.Grid.GroupDescriptions = null;
+            Assert.Equal(1, changed);
             Assert.Equal("Drop here", Assert.IsType<EmptyGroupLabel>(Assert.Single(host.Items)).Text);
+        }
+    }
+
+    [Fact]
+    public void TheDesignerOffersAboutAsVerbAndAction()
+    {
+        PanelHost.NewPanel().Dispose();
+        using (DesignSurface surface = new DesignSurface(typeof(Form)))
+        {
+            IDesignerHost designerHost = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+            C1FlexGridGroupPanel panel = (C1FlexGridGroupPanel)designerHost.CreateComponent(typeof(C1FlexGridGroupPanel));
+            GroupPanelDesigner designer = Assert.IsType<GroupPanelDesigner>(designerHost.GetDesigner(panel));
+            Assert.Equal("About C1FlexGridGroupPanel", Assert.Single(designer.Verbs.Cast<DesignerVerb>()).Text);
+            Assert.Equal("About C1FlexGridGroupPanel", Assert.Single(designer.ActionLists[0].GetSortedActionItems().Cast<DesignerActionItem>()).DisplayName);
+
+            string shown = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text.StartsWith("About"));
+                if (box == null) return;
+                shown = box.Text;
+                box.Close();
+                timer.Stop();
+            };
+            timer.Start();
+            designer.Verbs[0].Invoke();
+            Assert.Equal("About C1FlexGridGroupPanel", shown);
+        }
+    }
+
+    /// <summary>Resources that name each string's key and the culture it was asked for.</summary>
+    class NamingResources : ResourceManager
+    {
+        public override string GetString(string name, CultureInfo culture)
+        {
+            return culture.Name + ":" + name;
+        }
+    }
+
+    [Fact]
+    public void StringsComeFromAnAssignedResourceManagerForTheUICulture()
+    {
+        CultureInfo culture = CultureInfo.CurrentUICulture;
+        GroupPanelRuntimeStrings.ResourceManager = new NamingResources();
+        GroupPanelDesignStrings.ResourceManager = new NamingResources();
+        CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+        try
+        {
+            using (PanelHost host = new PanelHost())
+            {
+                Assert.Equal("fr-FR:GroupPanelText", ((EmptyGroupLabel)host.Items[0]).Text);
+                Assert.Equal(new[] { "fr-FR:Expand", "fr-FR:Collapse", "fr-FR:Clear" }, host.Panel.ContextMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Equal("fr-FR:AboutGroupPanel", GroupPanelDesignStrings.AboutGroupPanel);
+            }
+        }
+        finally
+        {
+            CultureInfo.CurrentUICulture = culture;
+            GroupPanelRuntimeStrings.ResourceManager = null;
+            GroupPanelDesignStrings.ResourceManager = null;
+        }
+    }
+
+    [Fact]
+    public void APanelBuiltWithoutALicenceIsRefused()
+    {
+        FieldInfo cache = typeof(C1FlexGridGroupPanel).GetField("_th", BindingFlags.NonPublic | BindingFlags.Static);
+        object before = cache.GetValue(null);
+        cache.SetValue(null, null);
+        try
+        {
+            Assert.Throws<LicenseException>(() => new C1FlexGridGroupPanel());
+        }
+        finally
+        {
+            cache.SetValue(null, before);
         }
     }
 }

@@ -33,11 +33,11 @@ namespace C1.Framework
         public Element Parent { get; internal set; }
         public ElementList Children { get { return _children; } }
 
-        /// <summary>Setting a style lays the element out again.</summary>
+        /// <summary>Setting a style lays the element and its children out again.</summary>
         public Style Style
         {
             get { return _style; }
-            set { _style = value; SetDirty(); }
+            set { _style = value; SetDirtyTree(this); SetDirty(); }
         }
 
         public bool HitTestable { get; set; }
