@@ -109,6 +109,41 @@ public class RulesTests
         }
     }
 
+    [Fact]
+    public void StateStylesAlwaysTakeTheLayoutOfTheirStyle()
+    {
+        C1FlexGridGroupPanel panel = PanelHost.NewPanel();
+        Thickness padding = new Thickness(7), margins = new Thickness(5);
+        Font font = new Font(FontFamily.GenericSansSerif, 15f);
+        Bitmap image = new Bitmap(2, 2);
+
+        GroupStyle group = panel.Styles.Group;
+        group.Corners = 3;
+        group.Padding = padding;
+        group.Margins = margins;
+        Style g = group.FrameworkStyle;
+        Assert.All(new[] { g.Hot, g.Pressed, g.Disabled },
+            s => Assert.Equal(new object[] { 3, padding, margins }, new object[] { s.Corners.LeftTop, s.Padding, s.Margins }));
+
+        GroupPanelCommonStyle common = panel.Styles.Common;
+        common.Font = font;
+        common.Padding = padding;
+        common.Margins = margins;
+        Style c = common.FrameworkStyle;
+        Assert.All(new[] { c.Hot, c.Disabled },
+            s => Assert.Equal(new object[] { font, padding, margins }, new object[] { s.Font, s.Padding, s.Margins }));
+
+        ClearButtonStyle clear = panel.Styles.ClearButton;
+        clear.Image = image;
+        clear.Corners = 3;
+        clear.Padding = padding;
+        clear.Margins = margins;
+        Style b = clear.FrameworkStyle;
+        Assert.All(new[] { b.Hot, b.Disabled },
+            s => Assert.Equal(new object[] { image, 3, padding, margins }, new object[] { s.BackImage, s.Corners.LeftTop, s.Padding, s.Margins }));
+        panel.Dispose();
+    }
+
     static BackgroundBrushProvider Background(Dictionary<string, object> theme)
     {
         C1FlexGridGroupPanel panel = PanelHost.NewPanel();

@@ -80,6 +80,8 @@ namespace C1.Win.C1FlexGrid
 			{
 				// One value sets all four corners to the same radius.
 				FrameworkStyle.Corners = new C1.Framework.Corners(value);
+				UpdateHot();
+				UpdateDisabled();
 			}
 		}
 		
@@ -118,6 +120,8 @@ namespace C1.Win.C1FlexGrid
 			set
 			{
 				FrameworkStyle.BackImage = value;
+				UpdateHot();
+				UpdateDisabled();
 			}
 		}
 		
@@ -154,6 +158,8 @@ namespace C1.Win.C1FlexGrid
 			set
 			{
 				FrameworkStyle.Padding = value;
+				UpdateHot();
+				UpdateDisabled();
 			}
 		}
 		
@@ -189,6 +195,8 @@ namespace C1.Win.C1FlexGrid
 			set
 			{
 				FrameworkStyle.Margins = value;
+				UpdateHot();
+				UpdateDisabled();
 			}
 		}
 		

@@ -94,6 +94,8 @@ namespace C1.Win.C1FlexGrid
 			set
 			{
 				FrameworkStyle.Font = value;
+				UpdateHot();
+				UpdateDisabled();
 			}
 		}
 		
@@ -135,6 +137,8 @@ namespace C1.Win.C1FlexGrid
 			set
 			{
 				FrameworkStyle.Padding = value;
+				UpdateHot();
+				UpdateDisabled();
 			}
 		}
 		
@@ -170,6 +174,8 @@ namespace C1.Win.C1FlexGrid
 			set
 			{
 				FrameworkStyle.Margins = value;
+				UpdateHot();
+				UpdateDisabled();
 			}
 		}
 		

@@ -63,7 +63,7 @@ namespace C1.Win.C1FlexGrid
             // Only the left-top radius is read, so corners with differing radii come back as one
             // value. Setting the property makes all four radii equal.
             get { return FrameworkStyle.Corners.LeftTop; }
-            set { FrameworkStyle.Corners = new Corners(value); }
+            set { FrameworkStyle.Corners = new Corners(value); _UpdateHot(); _UpdatePressed(); _UpdateDisabled(); }
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace C1.Win.C1FlexGrid
         public virtual Thickness Padding
         {
             get { return FrameworkStyle.Padding; }
-            set { FrameworkStyle.Padding = value; }
+            set { FrameworkStyle.Padding = value; _UpdateHot(); _UpdatePressed(); _UpdateDisabled(); }
         }
 
         internal bool ShouldSerializePadding()
@@ -107,7 +107,7 @@ namespace C1.Win.C1FlexGrid
         public virtual Thickness Margins
         {
             get { return FrameworkStyle.Margins; }
-            set { FrameworkStyle.Margins = value; }
+            set { FrameworkStyle.Margins = value; _UpdateHot(); _UpdatePressed(); _UpdateDisabled(); }
         }
 
         internal bool ShouldSerializeMargins()
