@@ -114,6 +114,13 @@ public class AppearanceTests
             Assert.True(Call(panel, "ShouldSerializeStyles"));
             Call(panel, "ResetStyles");
             Assert.False(Call(panel, "ShouldSerializeStyles"));
+
+            Font font = panel.Styles.Common.Font;
+            panel.Styles.Common.Font = new Font(FontFamily.GenericSansSerif, 20f);
+            Assert.True(Call(panel.Styles.Common, "ShouldSerializeFont"));
+            Call(panel.Styles.Common, "ResetFont");
+            Assert.Equal(font, panel.Styles.Common.Font);
+            Assert.False(Call(panel, "ShouldSerializeStyles"));
         }
     }
 

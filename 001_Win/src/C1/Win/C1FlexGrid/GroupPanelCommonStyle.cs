@@ -116,9 +116,7 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		internal void ResetFont()
 		{
-			// Resetting clears the font instead of copying the default. ShouldSerializeFont then
-			// reports a change whenever the theme's font is not null.
-			this.Font = null;
+			this.Font = GetCommonStyle().Font;
 		}
 		
 		/// <summary>
