@@ -187,6 +187,16 @@ public class PanelTests
             Assert.Equal(new[] { "Country" }, host.GroupNames());
             Assert.Equal(new[] { "City", "Year" }, host.Grid.Cols.Where(c => c.Visible).Select(c => c.Name));
 
+            host.Panel.MaxGroups = -1;
+            host.Grid.GroupDescriptions = new[]
+            {
+                new GroupDescription("Year", ListSortDirection.Ascending, false),
+                new GroupDescription("Country", ListSortDirection.Ascending, true),
+                new GroupDescription("City", ListSortDirection.Ascending, true)
+            };
+            host.Panel.MaxGroups = 1;
+            Assert.Equal(new[] { "Year", "Country" }, host.GroupNames());
+
             int changed = 0;
             host.Panel.TextChanged += (s, e) => changed++;
             host.Panel.Text = "Drop here";

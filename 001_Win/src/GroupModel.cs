@@ -466,13 +466,25 @@ internal class GroupModel : INotifyPropertyChanged, IDisposable
         }
 
         IList<GroupDescription> groups = GetGroups();
-        // Trims from the end, so the first groups survive. Example: limit 2 with [A,B,C,D] leaves
-        // [A,B].
-        if (groups != null && -1 < _maxGroups && _maxGroups < groups.Count)
+        int count = 0;
+        foreach (GroupDescription group in groups)
         {
-            while (_maxGroups < groups.Count)
+            if (group.Group)
             {
-                groups.RemoveAt(groups.Count - 1);
+                count++;
+            }
+        }
+        // Trims entries with Group set from the end, so the first groups and the ungrouped
+        // entries survive. Example: limit 2 with [A,B,C,D] leaves [A,B].
+        if (groups != null && -1 < _maxGroups && _maxGroups < count)
+        {
+            for (int i = groups.Count - 1; _maxGroups < count; i--)
+            {
+                if (groups[i].Group)
+                {
+                    groups.RemoveAt(i);
+                    count--;
+                }
             }
             _grid.GroupDescriptions = groups;
         }
