@@ -33,6 +33,7 @@ internal class TintedImageCache
         int[] origImageData = GetImageData(orgImage, orgImage.Width, orgImage.Height);
         int rgbData = color.ToArgb() & 0xFFFFFF;
         Image image = GetImageFromData(origImageData, rgbData, orgImage.Size);
+        orgImage.Dispose();
         _buttonImageCache.Add(key, image);
         return image;
     }
@@ -60,8 +61,10 @@ internal class TintedImageCache
     {
         string assetPath = _GetPath(filename);
         using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(assetPath))
+        using (Image image = Image.FromStream(stream))
         {
-            return Image.FromStream(stream);
+            // A copy, since an image read from a stream needs that stream for as long as it lives.
+            return new Bitmap(image);
         }
     }
 

@@ -130,17 +130,24 @@ namespace C1.Win.C1FlexGrid {
       
         /// <summary>
         /// Notifications are off during Clone so its change events do not reach PropertyChanged.
-        /// They are left on afterwards, whatever they were before.
+        /// They are set back afterwards to what they were before.
         /// </summary>
         internal Style CloneStyle(Style value)
         {
             // suppress to avoid exceptions at Designer
+            bool notificationsEnabled = _notificationsEnabled;
             _notificationsEnabled = false;
 
-            Style theStyle = value.Clone();
-            
-            // resume notification
-            _notificationsEnabled = true;
+            Style theStyle;
+            try
+            {
+                theStyle = value.Clone();
+            }
+            finally
+            {
+                // resume notification
+                _notificationsEnabled = notificationsEnabled;
+            }
 
             // Removes any handler of this theme from the clone; CloneStyle(Style, string)
             // subscribes it again.
