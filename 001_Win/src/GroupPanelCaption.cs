@@ -186,9 +186,9 @@ internal class GroupPanel : RowPanel, IDisposable
 	#endregion Constructors
 
 	#region Events
-	internal event GroupMouseEventHandler GroupMouseDown2;
-	internal event GroupMouseEventHandler GroupMouseMove2;
-	internal event GroupMouseEventHandler GroupMouseUp2;
+	internal event GroupMouseEventHandler GroupMouseDown;
+	internal event GroupMouseEventHandler GroupMouseMove;
+	internal event GroupMouseEventHandler GroupMouseUp;
 
 	#endregion Events
 
@@ -384,8 +384,8 @@ internal class GroupPanel : RowPanel, IDisposable
 
 	internal void OnGroupMouseDown(GroupNameEventArgs e)
 	{
-		if (GroupMouseDown2 != null)
-			GroupMouseDown2(this, e);
+		if (GroupMouseDown != null)
+			GroupMouseDown(this, e);
 	}
 
 	internal void NotifyGroupMouseDown(string text)
@@ -395,8 +395,8 @@ internal class GroupPanel : RowPanel, IDisposable
 
 	internal void OnGroupMouseMove(GroupNameEventArgs e)
 	{
-		if (GroupMouseMove2 != null)
-			GroupMouseMove2(this, e);
+		if (GroupMouseMove != null)
+			GroupMouseMove(this, e);
 	}
 
 	internal void NotifyGroupMouseMove(string text)
@@ -406,8 +406,8 @@ internal class GroupPanel : RowPanel, IDisposable
 
 	internal void OnGroupMouseUp(GroupNameEventArgs e)
 	{
-		if (GroupMouseUp2 != null)
-			GroupMouseUp2(this, e);
+		if (GroupMouseUp != null)
+			GroupMouseUp(this, e);
 	}
 
 	internal void NotifyGroupMouseUp(string text)

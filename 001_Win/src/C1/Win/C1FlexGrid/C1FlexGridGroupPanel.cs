@@ -38,7 +38,7 @@ namespace C1.Win.C1FlexGrid
         static bool? _th;
 
         /// <summary>
-        /// Last colours seen by _rule_StyleChanged, used to raise BackColorChanged and
+        /// Last colours seen by _theme_ThemeChanged, used to raise BackColorChanged and
         /// ForeColorChanged only when the value really changes.
         /// </summary>
         private Color _backColor = Color.Empty;
@@ -49,10 +49,10 @@ namespace C1.Win.C1FlexGrid
         /// 240 by 40 pixels, returned from DefaultSize.
         /// </summary>
         static readonly Size _defSize = new Size(240, 40);
-        DefaultGridTheme _rule;
+        DefaultGridTheme _theme;
 
-        GroupModel _kl;
-        GroupPanel _ul;
+        GroupModel _groupModel;
+        GroupPanel _groupPanel;
         #endregion
 
         #region ** ctors
@@ -72,7 +72,7 @@ namespace C1.Win.C1FlexGrid
                 }
 
             // Must run after licensing, and before any property use, because nearly every member
-            // dereferences _kl, _rule, _ul or XView.
+            // dereferences _groupModel, _theme, _groupPanel or XView.
             InitializeGroupPanel();
         }
         #endregion
@@ -90,11 +90,11 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _kl.ShowGroupTree;
+                return _groupModel.ShowGroupTree;
             }
             set
             {
-                _kl.ShowGroupTree = value;
+                _groupModel.ShowGroupTree = value;
             }
         }
         #endregion
@@ -132,20 +132,20 @@ namespace C1.Win.C1FlexGrid
         }
 
         /// <summary>
-        /// True when the active colour differs from the one held in _rule.DefaultTheme.
+        /// True when the active colour differs from the one held in _theme.DefaultTheme.
         /// </summary>
         internal bool ShouldSerializeBackColor()
         {
-            return !this.BackColor.Equals(((GroupPanelStyles)_rule.DefaultTheme).Common.BackColor);
+            return !this.BackColor.Equals(((GroupPanelStyles)_theme.DefaultTheme).Common.BackColor);
         }
 
         /// <summary>
         /// Resets the colour on the active theme, so the change comes back through
-        /// _rule_StyleChanged.
+        /// _theme_ThemeChanged.
         /// </summary>
         protected void ResetBackColor()
         {
-            ((GroupPanelStyles)_rule.CurrentTheme).Common.ResetBackColor();
+            ((GroupPanelStyles)_theme.CurrentTheme).Common.ResetBackColor();
         }
         #endregion
 
@@ -163,12 +163,12 @@ namespace C1.Win.C1FlexGrid
 
         internal bool ShouldSerializeForeColor()
         {
-            return !this.ForeColor.Equals(((GroupPanelStyles)_rule.DefaultTheme).Common.ForeColor);
+            return !this.ForeColor.Equals(((GroupPanelStyles)_theme.DefaultTheme).Common.ForeColor);
         }
 
         protected void ResetForeColor()
         {
-            ((GroupPanelStyles)_rule.CurrentTheme).Common.ResetForeColor();
+            ((GroupPanelStyles)_theme.CurrentTheme).Common.ResetForeColor();
         }
         #endregion
 
@@ -196,12 +196,12 @@ namespace C1.Win.C1FlexGrid
 
         internal bool ShouldSerializeBorderColor()
         {
-            return !this.BorderColor.Equals(((GroupPanelStyles)_rule.DefaultTheme).Common.BorderColor);
+            return !this.BorderColor.Equals(((GroupPanelStyles)_theme.DefaultTheme).Common.BorderColor);
         }
 
         internal void ResetBorderColor()
         {
-            ((GroupPanelStyles)_rule.CurrentTheme).Common.ResetBorderColor();
+            ((GroupPanelStyles)_theme.CurrentTheme).Common.ResetBorderColor();
         }
         #endregion
 
@@ -288,16 +288,16 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _kl.Grid;
+                return _groupModel.Grid;
             }
             set
             {
-                // Any previous drag controller is disposed and replaced; setting null leaves _el
-                // disposed but still assigned.
-                _kl.Grid = value;
+                // Any previous drag controller is disposed and replaced; setting null leaves
+                // _dragController disposed but still assigned.
+                _groupModel.Grid = value;
 
-                if (_el != null) _el.Dispose();
-                if (value != null) _el = new GroupDragController(value, this);
+                if (_dragController != null) _dragController.Dispose();
+                if (value != null) _dragController = new GroupDragController(value, this);
             }
         }
         #endregion
@@ -313,11 +313,11 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _kl.HideGroupedColumns;
+                return _groupModel.HideGroupedColumns;
             }
             set
             {
-                _kl.HideGroupedColumns = value;
+                _groupModel.HideGroupedColumns = value;
             }
         }
         #endregion
@@ -334,11 +334,11 @@ namespace C1.Win.C1FlexGrid
             // -1 is the default value.
             get
             {
-                return _kl.MaxGroups;
+                return _groupModel.MaxGroups;
             }
             set
             {
-                _kl.MaxGroups = value;
+                _groupModel.MaxGroups = value;
             }
         }
         #endregion
@@ -354,11 +354,11 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _kl.Visible;
+                return _groupModel.Visible;
             }
             set
             {
-                _kl.Visible = value;
+                _groupModel.Visible = value;
             }
         }
         #endregion
@@ -375,22 +375,22 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _rule.CurrentTheme as GroupPanelStyles;
+                return _theme.CurrentTheme as GroupPanelStyles;
             }
             set
             {
-                _rule.CurrentTheme = value;
+                _theme.CurrentTheme = value;
             }
         }
 
         internal bool ShouldSerializeStyles()
         {
-            return !_rule.CurrentTheme.IsDefault;
+            return !_theme.CurrentTheme.IsDefault;
         }
 
         internal void ResetStyles()
         {
-            _rule.CurrentTheme.Reset();
+            _theme.CurrentTheme.Reset();
         }
         #endregion
 
@@ -405,15 +405,15 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _kl.Text;
+                return _groupModel.Text;
             }
             set
             {
                 // Does nothing while SuppressTextUpdates is true, and TextChanged fires only when
                 // the text really changes.
-                if (_kl.Text != value && !SuppressTextUpdates)
+                if (_groupModel.Text != value && !SuppressTextUpdates)
                 {
-                    _kl.Text = value;
+                    _groupModel.Text = value;
                     OnTextChanged(EventArgs.Empty);
                 }
             }
@@ -430,12 +430,12 @@ namespace C1.Win.C1FlexGrid
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public IconsStyle IconsStyle
         {
-            // _kl can be null while the base class is still constructing, so the fallback style is
-            // returned then.
+            // _groupModel can be null while the base class is still constructing, so the fallback
+            // style is returned then.
             get
             {
-                if (_kl != null)
-                    return _kl.GridIconsStyle;
+                if (_groupModel != null)
+                    return _groupModel.GridIconsStyle;
                 else
                     return IconsStyle.White2003;
             }
@@ -488,7 +488,7 @@ namespace C1.Win.C1FlexGrid
 
         #region ** fields
 
-        GroupDragController _el;
+        GroupDragController _dragController;
         #endregion
 
         #region ** methods
@@ -507,21 +507,21 @@ namespace C1.Win.C1FlexGrid
             XView.AutoSizeElement = AutoSizeElement.None;
             XView.ScrollBars = ScrollBars.Both;
 
-            _kl = new GroupModel();
-            _rule = new DefaultGridTheme();
-            _ul = new GroupPanel(_kl, _rule);
-            _ul.GroupMouseDown2 += new GroupMouseEventHandler(_ul_MouseDown);
-            _ul.GroupMouseMove2 += new GroupMouseEventHandler(_ul_MouseMove);
-            _ul.GroupMouseUp2 += new GroupMouseEventHandler(_ul_MouseUp);
-            _ul.RemoveBorders();
+            _groupModel = new GroupModel();
+            _theme = new DefaultGridTheme();
+            _groupPanel = new GroupPanel(_groupModel, _theme);
+            _groupPanel.GroupMouseDown += new GroupMouseEventHandler(_groupPanel_MouseDown);
+            _groupPanel.GroupMouseMove += new GroupMouseEventHandler(_groupPanel_MouseMove);
+            _groupPanel.GroupMouseUp += new GroupMouseEventHandler(_groupPanel_MouseUp);
+            _groupPanel.RemoveBorders();
 
             // Goes through the ContextMenuStrip setter so the Opening handler is attached.
             ContextMenuStrip = new GroupPanelContextMenu(this);
 
-            XView.Element = _ul;
+            XView.Element = _groupPanel;
 
             XView.SizeChanged += new EventHandler(C1FlexGridGroupPanel_SizeChanged);
-            _rule.ThemeChanged += new PropertyChangedEventHandler(_rule_StyleChanged);
+            _theme.ThemeChanged += new PropertyChangedEventHandler(_theme_ThemeChanged);
 
             // Seed the cached colours so the first style change compares against real values and
             // not Color.Empty.
@@ -529,7 +529,7 @@ namespace C1.Win.C1FlexGrid
             _foreColor = ForeColor;
             _font = Font;
 
-            _ul.RefreshItems();
+            _groupPanel.RefreshItems();
         }
 
         /// <summary>
@@ -537,20 +537,20 @@ namespace C1.Win.C1FlexGrid
         /// </summary>
         void C1FlexGridGroupPanel_SizeChanged(object sender, EventArgs e)
         {
-            _ul.SetDirty();
+            _groupPanel.SetDirty();
         }
 
-        void _ul_MouseDown(object sender, GroupNameEventArgs e)
+        void _groupPanel_MouseDown(object sender, GroupNameEventArgs e)
         {
             OnGroupMouseDown(e);
         }
 
-        void _ul_MouseMove(object sender, GroupNameEventArgs e)
+        void _groupPanel_MouseMove(object sender, GroupNameEventArgs e)
         {
             OnGroupMouseMove(e);
         }
 
-        void _ul_MouseUp(object sender, GroupNameEventArgs e)
+        void _groupPanel_MouseUp(object sender, GroupNameEventArgs e)
         {
             OnGroupMouseUp(e);
         }
@@ -559,7 +559,7 @@ namespace C1.Win.C1FlexGrid
         /// Only a "Common" change can alter back or fore colour, so only then are those compared.
         /// UpdateStyle and StylesChanged run for every property.
         /// </summary>
-        void _rule_StyleChanged(object sender, PropertyChangedEventArgs e)
+        void _theme_ThemeChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "Common")
             {
@@ -594,12 +594,12 @@ namespace C1.Win.C1FlexGrid
 
         internal void InsertGroup(string text, int pos, IList<GroupDescription> items)
         {
-            _kl.AddGroupAt(text, pos, items);
+            _groupModel.AddGroupAt(text, pos, items);
         }
 
         internal bool CanGroupBy(IList<GroupDescription> items)
         {
-            return _kl.CanAddGroup(items);
+            return _groupModel.CanAddGroup(items);
         }
 
         /// <summary>
@@ -612,7 +612,7 @@ namespace C1.Win.C1FlexGrid
             if ((e == null) || (e is GroupPanel) || (e is EmptyGroupLabel))
                 return -1;
             GroupPanelItem item = e as GroupPanelItem;
-            return item != null ? _ul.Children.IndexOf(item) : -1;
+            return item != null ? _groupPanel.Children.IndexOf(item) : -1;
         }
 
         /// <summary>
@@ -620,52 +620,52 @@ namespace C1.Win.C1FlexGrid
         /// </summary>
         internal int GetGroupCount()
         {
-            return _ul.GetDropIndex();
+            return _groupPanel.GetDropIndex();
         }
 
         internal IList<GroupDescription> GetGroupDescriptions()
         {
-            return _kl.GetGroups();
+            return _groupModel.GetGroups();
         }
 
         internal void SetGroupSort(string text, int pos)
         {
-            _kl.MoveGroup(text, pos);
+            _groupModel.MoveGroup(text, pos);
         }
 
         internal void RemoveGroup(string text)
         {
-            _kl.RemoveGroup(text);
+            _groupModel.RemoveGroup(text);
         }
 
         internal void RemoveGroupAt(int index)
         {
-            _kl.RemoveGroupAt(index);
+            _groupModel.RemoveGroupAt(index);
         }
 
         internal void ExpandGroupAt(int index)
         {
-            _kl.ExpandNodesAtLevel(index);
+            _groupModel.ExpandNodesAtLevel(index);
         }
 
         internal void CollapseGroupAt(int index)
         {
-            _kl.CollapseNodesAtLevel(index);
+            _groupModel.CollapseNodesAtLevel(index);
         }
 
         internal void ExpandAllGroups()
         {
-            _kl.ExpandAll();
+            _groupModel.ExpandAll();
         }
 
         internal void CollapseAllGroups()
         {
-            _kl.CollapseAll();
+            _groupModel.CollapseAll();
         }
 
         internal void SetHeaderVisible(bool enable)
         {
-            _ul.SetDragging(enable);
+            _groupPanel.SetDragging(enable);
         }
 
         internal void ShowAboutBox()
@@ -675,7 +675,7 @@ namespace C1.Win.C1FlexGrid
 
         internal int GetGroupIndex(string text)
         {
-            return _kl.IndexOfGroup(text);
+            return _groupModel.IndexOfGroup(text);
         }
         #endregion
 
@@ -707,27 +707,27 @@ namespace C1.Win.C1FlexGrid
         private void HideBorder()
         {
             this.BorderStyle = BorderStyle.None;
-            _ul.RemoveBorders();
+            _groupPanel.RemoveBorders();
         }
 
         private void ShowBorder()
         {
             this.BorderStyle = BorderStyle.Fixed3D;
-            _ul.RemoveBorders();
+            _groupPanel.RemoveBorders();
         }
 
         internal void ApplyRightToLeft(RightToLeft rt)
         {
-            // Reads the control's RightToLeft property; the rt argument is not used. The _ul check
+            // Reads the control's RightToLeft property; the rt argument is not used. The _groupPanel check
             // covers calls made before initialization.
-            if (_ul != null)
-                _ul.RightToLeft = this.RightToLeft == RightToLeft.Yes;
+            if (_groupPanel != null)
+                _groupPanel.RightToLeft = this.RightToLeft == RightToLeft.Yes;
         }
 
         private void ClearBorder()
         {
             this.BorderStyle = BorderStyle.None;
-            _ul.RestoreBorders();
+            _groupPanel.RestoreBorders();
         }
         #endregion
         #endregion
@@ -739,7 +739,7 @@ namespace C1.Win.C1FlexGrid
         /// </summary>
         private void UpdateStyle()
         {
-            _ul.RefreshItems();
+            _groupPanel.RefreshItems();
         }
 
         /// <summary>
@@ -749,10 +749,10 @@ namespace C1.Win.C1FlexGrid
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
-            // _rule is null while the base class is still constructing, when a font change can
+            // _theme is null while the base class is still constructing, when a font change can
             // already arrive.
-            if (_rule != null)
-                _rule.Font = this.Font;
+            if (_theme != null)
+                _theme.Font = this.Font;
         }
 
         /// <summary>
@@ -762,17 +762,17 @@ namespace C1.Win.C1FlexGrid
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ThemeChanged(object newTheme)
         {
-            // A null theme goes to ApplyNewTheme as null; a non-null theme also forces FixedSingle
+            // A null theme goes to ApplySettings as null; a non-null theme also forces FixedSingle
             // borders.
-            StyleReader rule = null;
-            if (newTheme != null) rule = new StyleReader(newTheme);
+            StyleReader reader = null;
+            if (newTheme != null) reader = new StyleReader(newTheme);
 
-            if (rule != null)
+            if (reader != null)
             {
                 this.BorderStyle = BorderStyle.FixedSingle;
             }
 
-            _rule.ApplySettings(rule);
+            _theme.ApplySettings(reader);
         }
 
         /// <summary>
@@ -816,21 +816,21 @@ namespace C1.Win.C1FlexGrid
         {
             if (disposing)
             {
-                if (_el != null)
-                    _el.Dispose();
-                if (_rule != null)
+                if (_dragController != null)
+                    _dragController.Dispose();
+                if (_theme != null)
                 {
                     // Handlers are detached before disposal so late events cannot reach a
                     // half-disposed control.
-                    _rule.ThemeChanged -= new PropertyChangedEventHandler(_rule_StyleChanged);
-                    _rule.Dispose();
+                    _theme.ThemeChanged -= new PropertyChangedEventHandler(_theme_ThemeChanged);
+                    _theme.Dispose();
                 }
-                if (_ul != null)
+                if (_groupPanel != null)
                 {
-                    _ul.GroupMouseDown2 -= new GroupMouseEventHandler(_ul_MouseDown);
-                    _ul.GroupMouseMove2 -= new GroupMouseEventHandler(_ul_MouseMove);
-                    _ul.GroupMouseUp2 -= new GroupMouseEventHandler(_ul_MouseUp);
-                    _ul.Dispose();
+                    _groupPanel.GroupMouseDown -= new GroupMouseEventHandler(_groupPanel_MouseDown);
+                    _groupPanel.GroupMouseMove -= new GroupMouseEventHandler(_groupPanel_MouseMove);
+                    _groupPanel.GroupMouseUp -= new GroupMouseEventHandler(_groupPanel_MouseUp);
+                    _groupPanel.Dispose();
                 }
                 if (XView != null)
                     XView.SizeChanged -= new EventHandler(C1FlexGridGroupPanel_SizeChanged);
@@ -855,8 +855,8 @@ namespace C1.Win.C1FlexGrid
             else
                 XView.AutoSizeElement = AutoSizeElement.None;
 
-            _ul.SetDirty(true);
-            _ul.Layout();
+            _groupPanel.SetDirty(true);
+            _groupPanel.Layout();
             base.OnAutoSizeChanged(e);
         }
 
@@ -867,7 +867,7 @@ namespace C1.Win.C1FlexGrid
         protected override void OnEnabledChanged(EventArgs e)
         {
             base.OnEnabledChanged(e);
-            _ul.Enabled = Enabled;
+            _groupPanel.Enabled = Enabled;
         }
 
 
