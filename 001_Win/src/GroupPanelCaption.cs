@@ -17,32 +17,32 @@ internal class GroupPanelItem : RowPanel
 {
 	bool _pressed;
 	private GroupPanelLabel _caption;
-	private GroupPanelClearButton _icon;
-	private DefaultGridTheme _ownerGrid;
+	private GroupPanelClearButton _clearButton;
+	private DefaultGridTheme _theme;
 	private string _groupedColumnName;
 
-	internal GroupPanelItem(string caption, string groupedColumnName, DefaultGridTheme owner)
-		: this(caption, groupedColumnName, true, owner)
+	internal GroupPanelItem(string caption, string groupedColumnName, DefaultGridTheme theme)
+		: this(caption, groupedColumnName, true, theme)
 	{
 	}
 
-	internal GroupPanelItem(string caption, string groupedColumnName, bool showIconCaption, DefaultGridTheme owner)
+	internal GroupPanelItem(string caption, string groupedColumnName, bool showClearButton, DefaultGridTheme theme)
 	{
 		HitTestable = true;
 
 		_groupedColumnName = groupedColumnName;
 
-		_ownerGrid = owner;
+		_theme = theme;
 
 		_caption = new GroupPanelLabel(caption);
-		_icon = new GroupPanelClearButton(_ownerGrid);
+		_clearButton = new GroupPanelClearButton(_theme);
 
 		Children.Add(_caption);
-		Children.Add(_icon);
+		Children.Add(_clearButton);
 
 		// This is set only after both children are added, because the setter writes straight to
 		// the clear button.
-		ClearButtonVisible = showIconCaption;
+		ClearButtonVisible = showClearButton;
 
 		ApplyStyle();
 	}
@@ -66,7 +66,7 @@ internal class GroupPanelItem : RowPanel
 
 	internal bool ClearButtonVisible
 	{
-		set { _icon.Visible = value; }
+		set { _clearButton.Visible = value; }
 	}
 
 	internal string Caption
@@ -133,7 +133,7 @@ internal class GroupPanelItem : RowPanel
 	internal void ApplyStyle()
 	{
 		Style = Styles.CloneStyle(Styles.Group.FrameworkStyle);
-		_icon.UpdateStyle();
+		_clearButton.UpdateStyle();
 	}
 
 	#endregion internal
@@ -146,7 +146,7 @@ internal class GroupPanelItem : RowPanel
 
 	private GroupPanelStyles Styles
 	{
-		get { return _ownerGrid.CurrentTheme as GroupPanelStyles; }
+		get { return _theme.CurrentTheme as GroupPanelStyles; }
 	}
 	#endregion Private members
 }
@@ -162,15 +162,15 @@ internal class GroupPanel : RowPanel, IDisposable
 	#endregion Constants
 
 	private GroupModel _groupBinding;
-	private bool _setFalseBorders;
+	private bool _bordersRemoved;
 	private bool _groupDropMarkerVisible;
-	private DefaultGridTheme _ownerGrid;
+	private DefaultGridTheme _theme;
 
 	#region Constructors
-	internal GroupPanel(GroupModel groupBinding, DefaultGridTheme c1FlexGridGroupPanel)
+	internal GroupPanel(GroupModel groupBinding, DefaultGridTheme theme)
 	{
 		_groupBinding = groupBinding;
-		_ownerGrid = c1FlexGridGroupPanel;
+		_theme = theme;
 
 		// These handlers are detached again in Dispose.
 		_groupBinding.GroupChanged += new GroupsChangedEventHandler(OnGroupingChanged);
@@ -321,14 +321,14 @@ internal class GroupPanel : RowPanel, IDisposable
 			{
 				lastMargins = last.Style.Margins;
 			}
-			int firstLastLeft = lastRect.X + lastMargins.Left;
+			int lastLeft = lastRect.X + lastMargins.Left;
 			int lastWidth = lastRect.Width - lastMargins.Width;
 
 			if (last != null)
 			{
-				if (RightToLeft && mousePos.X <= (firstLastLeft + lastWidth / 2))
+				if (RightToLeft && mousePos.X <= (lastLeft + lastWidth / 2))
 					return count;
-				if (!RightToLeft && (firstLastLeft + lastWidth / 2) <= mousePos.X)
+				if (!RightToLeft && (lastLeft + lastWidth / 2) <= mousePos.X)
 					return count;
 			}
 
@@ -375,7 +375,7 @@ internal class GroupPanel : RowPanel, IDisposable
 	/// </summary>
 	internal void RemoveBorders()
 	{
-		_setFalseBorders = true;
+		_bordersRemoved = true;
 
 		Style.Border = new Thickness(0);
 		Style.Hot.Border = new Thickness(0);
@@ -440,7 +440,7 @@ internal class GroupPanel : RowPanel, IDisposable
 			int count = children.Count;
 			if (count > 0)
 			{
-				using (SolidBrush pen = new SolidBrush(Styles.Common.DragMarkerColor))
+				using (SolidBrush brush = new SolidBrush(Styles.Common.DragMarkerColor))
 				{
 					Element first = children[0];
 					Rectangle firstRect = first.Bounds;
@@ -459,9 +459,9 @@ internal class GroupPanel : RowPanel, IDisposable
 					if (first != null && children[0] is EmptyGroupLabel)
 					{
 						if (RightToLeft)
-							g.FillRectangle(pen, new Rectangle(new Point((firstLeft + firstWidth + Width - SpaceBetweenItems) / 2, firstTop), new Size(SpaceBetweenItems, firstHeight)));
+							g.FillRectangle(brush, new Rectangle(new Point((firstLeft + firstWidth + Width - SpaceBetweenItems) / 2, firstTop), new Size(SpaceBetweenItems, firstHeight)));
 						else
-							g.FillRectangle(pen, new Rectangle(new Point(firstLeft / 2, firstTop), new Size(SpaceBetweenItems, firstHeight)));
+							g.FillRectangle(brush, new Rectangle(new Point(firstLeft / 2, firstTop), new Size(SpaceBetweenItems, firstHeight)));
 
 						return;
 					}
@@ -470,12 +470,12 @@ internal class GroupPanel : RowPanel, IDisposable
 					{
 						if (RightToLeft && (firstLeft + firstWidth / 2) <= mousePos.X)
 						{
-							g.FillRectangle(pen, new Rectangle(new Point((firstLeft + firstWidth + Width - SpaceBetweenItems) / 2, firstTop), new Size(SpaceBetweenItems, firstHeight)));
+							g.FillRectangle(brush, new Rectangle(new Point((firstLeft + firstWidth + Width - SpaceBetweenItems) / 2, firstTop), new Size(SpaceBetweenItems, firstHeight)));
 							return;
 						}
 						if (!RightToLeft && mousePos.X <= (firstLeft + firstWidth / 2))
 						{
-							g.FillRectangle(pen, new Rectangle(new Point(firstLeft / 2, firstTop), new Size(SpaceBetweenItems, firstHeight)));
+							g.FillRectangle(brush, new Rectangle(new Point(firstLeft / 2, firstTop), new Size(SpaceBetweenItems, firstHeight)));
 							return;
 						}
 					}
@@ -498,12 +498,12 @@ internal class GroupPanel : RowPanel, IDisposable
 					{
 						if (RightToLeft && mousePos.X <= (lastLeft + lastWidth / 2))
 						{
-							g.FillRectangle(pen, new Rectangle(new Point(Math.Max(lastLeft / 2, (lastRect.X + lastLeft - SpaceBetweenItems) / 2), lastTop), new Size(SpaceBetweenItems, lastHeight)));
+							g.FillRectangle(brush, new Rectangle(new Point(Math.Max(lastLeft / 2, (lastRect.X + lastLeft - SpaceBetweenItems) / 2), lastTop), new Size(SpaceBetweenItems, lastHeight)));
 							return;
 						}
 						if (!RightToLeft && (lastLeft + lastWidth / 2) <= mousePos.X)
 						{
-							g.FillRectangle(pen, new Rectangle(new Point(Math.Min((lastLeft + lastWidth + Width - SpaceBetweenItems) / 2, lastLeft + lastWidth + (lastMargins.Width / 2)), lastTop), new Size(SpaceBetweenItems, lastHeight)));
+							g.FillRectangle(brush, new Rectangle(new Point(Math.Min((lastLeft + lastWidth + Width - SpaceBetweenItems) / 2, lastLeft + lastWidth + (lastMargins.Width / 2)), lastTop), new Size(SpaceBetweenItems, lastHeight)));
 							return;
 						}
 					}
@@ -540,12 +540,12 @@ internal class GroupPanel : RowPanel, IDisposable
 						{
 							// The marker is centred in the gap between the two items. Example:
 							// item1 ends at 90 and item2 starts at 94, so x is 92.
-							g.FillRectangle(pen, new Rectangle(new Point((item2Left + item2Width) + (item1Left - item2Left - item2Width) / 2, item1Top + item2Height / 4), new Size(SpaceBetweenItems, item2Height)));
+							g.FillRectangle(brush, new Rectangle(new Point((item2Left + item2Width) + (item1Left - item2Left - item2Width) / 2, item1Top + item2Height / 4), new Size(SpaceBetweenItems, item2Height)));
 							return;
 						}
 						if (!RightToLeft && (item1Left + item1Width / 2) <= mousePos.X && mousePos.X <= (item2Left + item2Width / 2))
 						{
-							g.FillRectangle(pen, new Rectangle(new Point((item1Left + item1Width) + (item2Left - item1Left - item1Width) / 2, item1Top + item2Height / 4), new Size(SpaceBetweenItems, item2Height)));
+							g.FillRectangle(brush, new Rectangle(new Point((item1Left + item1Width) + (item2Left - item1Left - item1Width) / 2, item1Top + item2Height / 4), new Size(SpaceBetweenItems, item2Height)));
 							return;
 						}
 					}
@@ -557,7 +557,7 @@ internal class GroupPanel : RowPanel, IDisposable
 
 	internal void RestoreBorders()
 	{
-		_setFalseBorders = false;
+		_bordersRemoved = false;
 
 		Style.Border = Styles.Common.Border;
 		Style.Hot.Border = Styles.Common.Hot.Border;
@@ -571,7 +571,7 @@ internal class GroupPanel : RowPanel, IDisposable
 	internal void RefreshItems()
 	{
 		Style = Styles.CloneStyle(Styles.Common.FrameworkStyle);
-		if (_setFalseBorders)
+		if (_bordersRemoved)
 			RemoveBorders();
 
 		ElementList children = Children;
@@ -615,7 +615,7 @@ internal class GroupPanel : RowPanel, IDisposable
 
 	private GroupPanelStyles Styles
 	{
-		get { return _ownerGrid.CurrentTheme as GroupPanelStyles; }
+		get { return _theme.CurrentTheme as GroupPanelStyles; }
 	}
 
 	private void OnGroupingChanged(object sender, GroupDescriptionsEventArgs e)
@@ -643,37 +643,37 @@ internal class GroupPanel : RowPanel, IDisposable
 	/// Clears and rebuilds the items. Descriptions whose Group is false are skipped, and the hint
 	/// label is added when no item results.
 	/// </summary>
-	private void RenderNewGroupDescription(GroupDescription[] _groupList = null)
+	private void RenderNewGroupDescription(GroupDescription[] groups = null)
 	{
 		Children.Clear();
 
-		if (_groupList != null && _groupList.Length != 0)
+		if (groups != null && groups.Length != 0)
 		{
-			foreach (GroupDescription description in _groupList)
+			foreach (GroupDescription description in groups)
 			{
 				if (description.Group)
 				{
 					String caption = ((IFlexDataGrid)_groupBinding.Grid).GetFieldCaption(description.PropertyName);
 
-					Children.Add(new GroupPanelItem(caption, description.PropertyName, _groupBinding.Visible, _ownerGrid));
+					Children.Add(new GroupPanelItem(caption, description.PropertyName, _groupBinding.Visible, _theme));
 				}
 			}
 		}
 
 		if (Children.Count == 0)
-			Children.Add(new EmptyGroupLabel(_groupBinding.Text, _ownerGrid));
+			Children.Add(new EmptyGroupLabel(_groupBinding.Text, _theme));
 
 		RefreshItems();
 	}
 
-	private void RenderShowClearButton(bool showIconCaption)
+	private void RenderShowClearButton(bool showClearButton)
 	{
 		foreach (var i in Children)
 		{
 			var item = i as GroupPanelItem;
 			if (item == null)
 				continue;
-			item.ClearButtonVisible = showIconCaption;
+			item.ClearButtonVisible = showClearButton;
 		}
 	}
 
@@ -757,12 +757,12 @@ internal class GroupPanelLabel : TextElement
 /// </summary>
 internal class EmptyGroupLabel : TextElement
 {
-	private DefaultGridTheme _ownerGrid;
+	private DefaultGridTheme _theme;
 
-	public EmptyGroupLabel(string text, DefaultGridTheme c1FlexGridGroupPanel)
+	public EmptyGroupLabel(string text, DefaultGridTheme theme)
 		: base(text)
 	{
-		_ownerGrid = c1FlexGridGroupPanel;
+		_theme = theme;
 	}
 
 	public void ApplyStyles()
@@ -780,6 +780,6 @@ internal class EmptyGroupLabel : TextElement
 
 	private GroupPanelStyles Styles
 	{
-		get { return _ownerGrid.CurrentTheme as GroupPanelStyles; }
+		get { return _theme.CurrentTheme as GroupPanelStyles; }
 	}
 }
