@@ -19,7 +19,7 @@ internal class GroupModel : INotifyPropertyChanged, IDisposable
     /// -1 means no limit. Any value of 0 or more caps how many entries with Group set may exist.
     /// </summary>
     private int _maxGroups = -1;
-    private bool _visible = true;
+    private bool _showClearButton = true;
 
     public GroupModel()
     {
@@ -78,14 +78,14 @@ internal class GroupModel : INotifyPropertyChanged, IDisposable
         }
     }
 
-    public bool Visible
+    public bool ShowClearButton
     {
-        get { return _visible; }
+        get { return _showClearButton; }
         set
         {
-            if (_visible != value)
+            if (_showClearButton != value)
             {
-                _visible = value;
+                _showClearButton = value;
                 OnPropertyChanged("ShowClearButton");
             }
         }

@@ -628,7 +628,7 @@ internal class GroupPanel : RowPanel, IDisposable
 		switch (e.PropertyName)
 		{
 			case "ShowClearButton":
-				RenderShowClearButton(_groupBinding.Visible);
+				RenderShowClearButton(_groupBinding.ShowClearButton);
 				break;
 			case "Text":
 				RenderText(_groupBinding.Text);
@@ -655,7 +655,7 @@ internal class GroupPanel : RowPanel, IDisposable
 				{
 					String caption = ((IFlexDataGrid)_groupBinding.Grid).GetFieldCaption(description.PropertyName);
 
-					Children.Add(new GroupPanelItem(caption, description.PropertyName, _groupBinding.Visible, _theme));
+					Children.Add(new GroupPanelItem(caption, description.PropertyName, _groupBinding.ShowClearButton, _theme));
 				}
 			}
 		}

@@ -354,11 +354,11 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                return _groupModel.Visible;
+                return _groupModel.ShowClearButton;
             }
             set
             {
-                _groupModel.Visible = value;
+                _groupModel.ShowClearButton = value;
             }
         }
         #endregion
