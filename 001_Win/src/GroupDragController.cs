@@ -11,7 +11,7 @@ using C1.Win.C1FlexGrid;
 internal class GroupDragController : IDisposable
 {
     #region Fields
-    private IList<GroupDescription> _dragGgroups;
+    private IList<GroupDescription> _dragGroups;
     private C1FlexGrid _grid;
     private C1FlexGridGroupPanel _groupPanel;
     private string _fieldName;
@@ -70,7 +70,7 @@ internal class GroupDragController : IDisposable
                 if (_fieldName == null) return;
                 // A snapshot of the groups is taken when the press starts and is passed to
                 // InsertGroup when the button is released.
-                this._dragGgroups = _groupPanel.GetGroupDescriptions();
+                this._dragGroups = _groupPanel.GetGroupDescriptions();
             }
         }
     }
@@ -129,7 +129,7 @@ internal class GroupDragController : IDisposable
     {
         if ((sender as C1FlexGrid) != null && _IsMouseOnPanel())
         {
-            _groupPanel.InsertGroup(_fieldName, _groupPanel.GetGroupCount(), this._dragGgroups);
+            _groupPanel.InsertGroup(_fieldName, _groupPanel.GetGroupCount(), this._dragGroups);
         }
         _groupPanel.SetHeaderVisible(false);
         _fieldName = null;

@@ -7,18 +7,18 @@ internal delegate void GroupMouseEventHandler(object sender, GroupNameEventArgs 
 /// </summary>
 internal class GroupNameEventArgs : EventArgs
 {
-    private string _text;
+    private string _groupName;
 
-    public GroupNameEventArgs(string text)
+    public GroupNameEventArgs(string groupName)
     {
-        _text = text;
+        _groupName = groupName;
     }
 
     public string GroupName
     {
         get
         {
-            return _text;
+            return _groupName;
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Drawing;
 
 internal class TintedStyle : C1.Framework.Style
 {
-    private Color _bkColor = Color.Empty;
+    private Color _tint = Color.Empty;
 
     public TintedStyle(string name) : base(name)
     {
@@ -15,12 +15,12 @@ internal class TintedStyle : C1.Framework.Style
     /// </summary>
     public Color Tint
     {
-        get { return _bkColor; }
+        get { return _tint; }
         set
         {
-            if (_bkColor != value)
+            if (_tint != value)
             {
-                _bkColor = value;
+                _tint = value;
                 OnStyleChanged(EventArgs.Empty);
             }
         }
