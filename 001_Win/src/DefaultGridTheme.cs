@@ -14,11 +14,11 @@ internal class DefaultGridTheme : GridThemeBase
     {
         get
         {
-            GroupPanelStyles dt = new GroupPanelStyles(this);
+            GroupPanelStyles theme = new GroupPanelStyles(this);
             
             // Padding is a uniform 1 on all sides, and margins are empty, so the panel itself adds
             // no outer gap.
-            dt.Common = new GroupPanelCommonStyle("Common")
+            theme.Common = new GroupPanelCommonStyle("Common")
 					{
 						BackColor = System.Drawing.SystemColors.Window,
 						Border = (C1.Framework.Thickness)1,
@@ -45,7 +45,7 @@ internal class DefaultGridTheme : GridThemeBase
 							BorderColor = System.Drawing.SystemColors.InactiveBorder,
 							ForeColor = System.Drawing.SystemColors.InactiveCaptionText
 						}};
-            dt.Group = new GroupStyle("Group")
+            theme.Group = new GroupStyle("Group")
 					{
 						BackColor = System.Drawing.SystemColors.Control,
 						Border = (C1.Framework.Thickness)1,
@@ -78,7 +78,7 @@ internal class DefaultGridTheme : GridThemeBase
             
             // The clear button is transparent and borderless by default, so only its image shows.
             // Its image is null until one is set.
-            dt.ClearButton = new ClearButtonStyle("ClearButton")
+            theme.ClearButton = new ClearButtonStyle("ClearButton")
 					{
 						BackColor = System.Drawing.Color.Transparent,
 						Border = C1.Framework.Thickness.Empty,
@@ -102,7 +102,7 @@ internal class DefaultGridTheme : GridThemeBase
 							BorderColor = System.Drawing.SystemColors.InactiveBorder,
 							ForeColor = System.Drawing.SystemColors.InactiveCaptionText
 						}};
-			return dt;
+			return theme;
         }
     }
 
@@ -113,11 +113,11 @@ internal class DefaultGridTheme : GridThemeBase
         {
 			// A value that is not a GroupPanelStyles (null included) resets the theme to the
 			// default instead of being stored.
-			GroupPanelStyles tmpTheme = value as GroupPanelStyles;
+			GroupPanelStyles styles = value as GroupPanelStyles;
             
-			if (tmpTheme != null)
+			if (styles != null)
 			{
-				if (CurrentTheme != tmpTheme)
+				if (CurrentTheme != styles)
 				{
 					if (this.CurrentTheme != null)
 					{
@@ -127,7 +127,7 @@ internal class DefaultGridTheme : GridThemeBase
 					}
 					// A copy is stored, so later changes to the theme passed in do not reach the
 					// grid.
-					base.CurrentTheme = new GroupPanelStyles(tmpTheme, this);
+					base.CurrentTheme = new GroupPanelStyles(styles, this);
 					this.CurrentTheme.PropertyChanged += new PropertyChangedEventHandler(this.OnThemePropertyChanged);
 					RaisePropertyChanged("GroupPanelStyles");
 				}

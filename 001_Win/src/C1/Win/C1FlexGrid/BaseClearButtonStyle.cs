@@ -42,16 +42,16 @@ namespace C1.Win.C1FlexGrid
 			{
 				if (Provider == null) return null;
 
-                ClearButtonStyle cgrpStyle = ((GroupPanelStyles)Provider.DefaultTheme).ClearButton;
+                ClearButtonStyle clearButtonStyle = ((GroupPanelStyles)Provider.DefaultTheme).ClearButton;
 
                 // The parent is matched by this style's exact name. A style with any name other
                 // than the three listed makes DefaultStyle throw, so names must follow the
                 // "ClearButton\State" form.
                 switch (Name)
 				{
-                    case "ClearButton": return cgrpStyle;
-                    case "ClearButton\\Hot": return cgrpStyle.Hot;
-                    case "ClearButton\\Disabled": return cgrpStyle.Disabled;
+                    case "ClearButton": return clearButtonStyle;
+                    case "ClearButton\\Hot": return clearButtonStyle.Hot;
+                    case "ClearButton\\Disabled": return clearButtonStyle.Disabled;
                     default: throw new Exception("Unknown style name!");
                 }				
 			}

@@ -45,15 +45,15 @@ namespace C1.Win.C1FlexGrid
 			{
 				if (Provider == null) return null;
 
-                GroupPanelCommonStyle cgrpStyle = ((GroupPanelStyles)Provider.DefaultTheme).Common;
+                GroupPanelCommonStyle commonStyle = ((GroupPanelStyles)Provider.DefaultTheme).Common;
 
                 // Only the exact names "Common", "Common\Hot" and "Common\Disabled" have a parent.
                 // Any other name throws when DefaultStyle is read.
                 switch (Name)
 				{
-                    case "Common": return cgrpStyle;
-                    case "Common\\Hot": return cgrpStyle.Hot;
-                    case "Common\\Disabled": return cgrpStyle.Disabled;
+                    case "Common": return commonStyle;
+                    case "Common\\Hot": return commonStyle.Hot;
+                    case "Common\\Disabled": return commonStyle.Disabled;
                     default: throw new Exception("Unknown style name!");
                 }				
 			}

@@ -41,7 +41,7 @@ namespace C1.Win.C1FlexGrid
 			this.FrameworkStyle.Disabled.Name = Name + "\\" + "Disabled";
 			this.Initialize();
 		}
-		#region Collapsed style Private Methods
+		#region Private Methods
 		/// <summary>
 		/// The image is drawn centered and unscaled in every state. UpdateHot and UpdateDisabled
 		/// run last, so the sub-styles pick up the alignment set just above.
@@ -60,7 +60,7 @@ namespace C1.Win.C1FlexGrid
 		}
 		#endregion
 
-		#region Collapsed style Public Properties
+		#region Public Properties
 		/// <summary>
 		/// Gets or sets the radii of the element corners.
 		/// </summary>

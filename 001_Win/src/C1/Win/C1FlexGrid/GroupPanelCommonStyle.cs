@@ -32,7 +32,7 @@ namespace C1.Win.C1FlexGrid
 			this.FrameworkStyle.Disabled.Name = Name + "\\" + "Disabled";
 			this.Initialize();
 		}
-		#region Collapsed style Private Methods
+		#region Private Methods
 		private void Initialize()
 		{
 			UpdateHot();
@@ -40,7 +40,7 @@ namespace C1.Win.C1FlexGrid
 		}
 		#endregion
 
-		#region Collapsed style Public Properties
+		#region Public Properties
 		/// <summary>
 		/// Gets or sets the color of drag marker.
 		/// </summary>

@@ -14,7 +14,7 @@ namespace C1.Win.C1FlexGrid.Design
 	public class GroupPanelDesigner : ControlDesigner
 	{
 		private DesignerActionListCollection _actionLists;
-		private C1FlexGridGroupPanel _grid;
+		private C1FlexGridGroupPanel _groupPanel;
 
 		/// <summary>
 		/// Gets the design-time action list for <see cref="C1FlexGridGroupPanel" />.
@@ -42,8 +42,8 @@ namespace C1.Win.C1FlexGrid.Design
 		{
 			base.Initialize(component);
 
-			_grid = component as C1FlexGridGroupPanel;
-			if (_grid != null)
+			_groupPanel = component as C1FlexGridGroupPanel;
+			if (_groupPanel != null)
 			{
 				// The About verb is added only when the component is a C1FlexGridGroupPanel.
 				Verbs.Add(new DesignerVerb(GroupPanelDesignStrings.AboutGroupPanel, new EventHandler(ShowAboutBox)));
@@ -68,8 +68,8 @@ namespace C1.Win.C1FlexGrid.Design
 
 		private void ShowAboutBox(object sender, EventArgs e)
 		{
-			if (_grid != null)
-				_grid.ShowAboutBox();
+			if (_groupPanel != null)
+				_groupPanel.ShowAboutBox();
 			
 		}
 
@@ -88,7 +88,7 @@ namespace C1.Win.C1FlexGrid.Design
 		public GroupPanelDesignerActionList(GroupPanelDesigner owner)
 			: base(owner.Control)
 		{
-			_sp = Component as C1FlexGridGroupPanel;
+			_groupPanel = Component as C1FlexGridGroupPanel;
 
 		}
 		#endregion Ctor
@@ -121,8 +121,8 @@ namespace C1.Win.C1FlexGrid.Design
 
 		private void ShowAboutBox()
 		{
-			if (_sp != null)
-				_sp.ShowAboutBox();
+			if (_groupPanel != null)
+				_groupPanel.ShowAboutBox();
 
 		}
 
@@ -131,7 +131,7 @@ namespace C1.Win.C1FlexGrid.Design
 		#region Fields
 
 		DesignerActionItemCollection _actions;
-		private C1FlexGridGroupPanel _sp;
+		private C1FlexGridGroupPanel _groupPanel;
 
 		#endregion Fields
 	}
