@@ -302,9 +302,9 @@ namespace C1.Win.C1FlexGrid
             set { _path = value; }
         }
 
-        internal static Color GetColor(StyleReader tp, string path, Color defaultValue)
+        internal static Color GetColor(StyleReader reader, string path, Color defaultValue)
 		{
-			return tp.GetColor(path, defaultValue);
+			return reader.GetColor(path, defaultValue);
         }
 
         /// <summary>
@@ -312,25 +312,25 @@ namespace C1.Win.C1FlexGrid
         /// Italic, Underline and Strikeout subkeys, each falling back to value. A null value with
         /// no stored font gives null.
         /// </summary>
-        internal static Font GetFont(StyleReader tp, string path, Font value)
+        internal static Font GetFont(StyleReader reader, string path, Font value)
         {
             Font font;
-            if (tp.HasValue(path))
-			    font = tp.GetFont(path, value);
+            if (reader.HasValue(path))
+			    font = reader.GetFont(path, value);
 			else
 		    {
 				if(value == null)
 					return null;
-				double size = tp.GetDouble(path + @"\Size", value.Size);
-				string family = tp.GetString(path + @"\Name", value.Name);
+				double size = reader.GetDouble(path + @"\Size", value.Size);
+				string family = reader.GetString(path + @"\Name", value.Name);
 				FontStyle style = FontStyle.Regular;
-				if(tp.GetBool(path + @"\Bold", value.Bold))
+				if(reader.GetBool(path + @"\Bold", value.Bold))
 					style |= FontStyle.Bold;
-				if(tp.GetBool(path + @"\Italic", value.Italic))
+				if(reader.GetBool(path + @"\Italic", value.Italic))
 					style |= FontStyle.Italic;
-				if(tp.GetBool(path + @"\Underline", value.Underline))
+				if(reader.GetBool(path + @"\Underline", value.Underline))
 					style |= FontStyle.Underline;
-				if(tp.GetBool(path + @"\Strikeout", value.Strikeout))
+				if(reader.GetBool(path + @"\Strikeout", value.Strikeout))
 					style |= FontStyle.Strikeout;
                 // FontFamily throws ArgumentException when the stored family is not installed.
                 font = new Font(new FontFamily(family), (float)size, style);
@@ -342,9 +342,9 @@ namespace C1.Win.C1FlexGrid
         /// The reader stores paddings, so the thickness round-trips through Padding with Left, Top,
         /// Right and Bottom mapped one to one.
         /// </summary>
-        internal static Thickness GetThickness(StyleReader tp, string path, Thickness defaultValue)
+        internal static Thickness GetThickness(StyleReader reader, string path, Thickness defaultValue)
         {
-			System.Windows.Forms.Padding m = tp.GetThickness(path, new System.Windows.Forms.Padding(defaultValue.Left, 
+			System.Windows.Forms.Padding m = reader.GetThickness(path, new System.Windows.Forms.Padding(defaultValue.Left, 
 				defaultValue.Top, defaultValue.Right, defaultValue.Bottom));
             return new Thickness(m.Left, m.Top, m.Right, m.Bottom);
         }
@@ -352,9 +352,9 @@ namespace C1.Win.C1FlexGrid
         /// The provider is reset first to transparent, no gradient, centre (50,50) and gamma on,
         /// then set from the brush. A missing or unknown brush gives solid white.
         /// </summary>
-        internal static void LoadBackground(BackgroundBrushProvider provider, StyleReader tp, string path)
+        internal static void LoadBackground(BackgroundBrushProvider provider, StyleReader reader, string path)
         {
-            BackgroundBrush brush = BackgroundBrushReader.GetBrush(tp, path, null);
+            BackgroundBrush brush = BackgroundBrushReader.GetBrush(reader, path, null);
             provider.BackColor = System.Drawing.Color.Transparent;
             provider.GradientColor = System.Drawing.Color.Transparent;
             provider.GradientMode = C1.Framework.GradientMode.None;
