@@ -158,9 +158,9 @@ using System.ComponentModel;
 		/// <summary>
 		/// Only the panel's Common font changes. Group and ClearButton keep their own settings.
 		/// </summary>
-		internal override void ApplyFont(Font Font)
+		internal override void ApplyFont(Font font)
 		{			
-			Common.Font = Font;			
+			Common.Font = font;			
 		}
 
 		internal override bool IsDefault
